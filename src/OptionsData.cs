@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class OptionsData : MonoBehaviour
+{
+	void Start ()
+    {
+	
+	}
+
+	void Update ()
+    {
+	
+	}
+}
