@@ -31,7 +31,7 @@ public class GoalCameraMovement : MonoBehaviour
 
     bool notMoving;
 
-    float movePerSec;
+    public float movePerSec;
 
     public bool playIntroCamera;
 
@@ -57,6 +57,7 @@ public class GoalCameraMovement : MonoBehaviour
             {
                 goalCamera.transform.position = cameraStartPositionBlueSide.transform.position;
                 endLocation = cameraStartPositionRedSide.transform.position;
+                notMoving = false;
             }//if the camera is not at the final location, it moves
             else if (goalCamera.transform.position.z >= endLocation.z && playIntroCamera == true)
             {

@@ -59,7 +59,7 @@ public class Punch : MonoBehaviour
             otherPlayer.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
             hitParticles.Play();
             otherPlayer.GetComponent<Animator>().SetTrigger("GotPunched");
-            yield return new WaitForSeconds(0);
+            yield return new WaitForSeconds(stunLength);
             hitParticles.Stop();
             otherPlayer.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>().hitStun = false;
             otherPlayer.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>().playerMovementDisabled = false;

@@ -148,7 +148,7 @@ public class ZombieTargets : MonoBehaviour
                     }
                     else if (targets.Count > 1)
                     {
-                        zomControls.target = targets[1].transform;
+                        zomControls.target = targets[targets.Count - 1].transform;
                     }
                     else if (targets[0] != null)
                     {
