@@ -140,7 +140,9 @@ public static class MenuScenes
 
         // A convict's line: background, portrait, frame, deceased mark, name and crime.
         GameObject info = Kit.Obj("PlayerInfo");
-        Kit.Add<Image>(info).sprite = Kit.Sprite();
+        Image background = Kit.Add<Image>(info);
+        background.sprite = Kit.Sprite();
+        background.sprite.name = "PlayerInfo";
         MakeImage("Portrait", info, new Vector3(-0.6f, 0, 0));
         MakeImage("Frame", info, new Vector3(-0.6f, 0, 0));
         MakeImage("Deceased", info, new Vector3(-0.6f, 0, 0)).enabled = false;

@@ -79,13 +79,13 @@ public static class Program
                 Input.PressKeys(words.Skip(1).Select(Key).ToArray());
                 return true;
             case "click":
-                Click(Find(words[1]));
+                Click(Find(string.Join(" ", words.Skip(1))));
                 return true;
             case "slide":
-                Slide(Find(words[1]), Number(words[2]));
+                Slide(Find(string.Join(" ", words.Skip(1).Take(words.Length - 2))), Number(words[words.Length - 1]));
                 return true;
             case "show":
-                Console.Write(SceneView.Show(words.Length > 1 ? Find(words[1]) : null));
+                Console.Write(SceneView.Show(words.Length > 1 ? Find(string.Join(" ", words.Skip(1))) : null));
                 return true;
         }
         Console.WriteLine("unknown command: " + line);
