@@ -191,15 +191,8 @@ public static class GameScene
         List<GameObject> maleVoices, List<GameObject> femaleVoices)
     {
         GameObject player = Kit.Obj(name, (Transform)null, startPosition, "Player");
-        Rigidbody body = Kit.Add<Rigidbody>(player);
-        CapsuleCollider capsule = Kit.Add<CapsuleCollider>(player);
-        capsule.center = new Vector3(0, 0.9f, 0);
-        capsule.height = 1.8f;
-        capsule.radius = 0.3f;
-        SphereCollider eat = Kit.Add<SphereCollider>(player);
-        eat.center = new Vector3(0, 0.9f, 0);
-        eat.radius = 1f;
-        eat.isTrigger = true;
+        Kit.Add<Rigidbody>(player);
+        SphereCollider eat = Body(player, 1f);
         eat.enabled = false;
         Animator animator = Kit.Add<Animator>(player);
         animator.runtimeAnimatorController = new RuntimeAnimatorController { defaultState = "Grounded", rootMotionSpeed = 4f }
@@ -305,7 +298,7 @@ public static class GameScene
         targets.playerCage = cage;
         targets.zombieCage = cage;
         targets.eatCollider = eat;
-        targets.deathCollider = capsule;
+        targets.deathCollider = player.GetComponent<CapsuleCollider>();
         targets.redChipper = Chipper("RedChipper", new Vector3(9, 0, -12));
         targets.blueChipper = Chipper("BlueChipper", new Vector3(9, 0, 12));
 
@@ -334,6 +327,22 @@ public static class GameScene
         return player;
     }
 
+    /// <summary>
+    /// A character's body: a capsule standing on its base, and a trigger sphere of the given reach around it.
+    /// </summary>
+    static SphereCollider Body(GameObject character, float reach)
+    {
+        CapsuleCollider capsule = Kit.Add<CapsuleCollider>(character);
+        capsule.center = new Vector3(0, 0.9f, 0);
+        capsule.height = 1.8f;
+        capsule.radius = 0.3f;
+        SphereCollider sphere = Kit.Add<SphereCollider>(character);
+        sphere.center = capsule.center;
+        sphere.radius = reach;
+        sphere.isTrigger = true;
+        return sphere;
+    }
+
     static GameObject Chipper(string name, Vector3 position)
     {
         GameObject chipper = GameObject.Find(name);
@@ -352,14 +361,7 @@ public static class GameScene
             string tag = i < 3 ? "Zombie" : "PlayerChaseZombie";
             GameObject zombie = Kit.Obj(colour + tag + i, (Transform)null, around + new Vector3(0, 0, 2f * i - 3f), tag);
             Kit.Add<Rigidbody>(zombie).mass = 2f;
-            CapsuleCollider capsule = Kit.Add<CapsuleCollider>(zombie);
-            capsule.center = new Vector3(0, 0.9f, 0);
-            capsule.height = 1.8f;
-            capsule.radius = 0.3f;
-            SphereCollider reach = Kit.Add<SphereCollider>(zombie);
-            reach.center = new Vector3(0, 0.9f, 0);
-            reach.radius = 0.8f;
-            reach.isTrigger = true;
+            Body(zombie, 0.8f);
             Kit.Add<Animator>(zombie).runtimeAnimatorController = new RuntimeAnimatorController { defaultState = "Chase" }
                 .State("Attack", 1f).Event("Attack", "Swipe", 0.3f).Event("Attack", "AttackAnimDone", 0.9f)
                 .State("Eating", 2.5f).Event("Eating", "EatingPlaying", 0f).Event("Eating", "FinishEating", 2.5f);
