@@ -20,7 +20,6 @@ public class FuckenStupidGoalLght : MonoBehaviour
 
     public void FlashingLight(Color colour)
     {
-        StopFlashing();
         foreach (Light light in lights)
         {
             light.color = colour;

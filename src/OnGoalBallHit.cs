@@ -89,15 +89,8 @@ public class OnGoalBallHit : MonoBehaviour
 
         for (int i = 0; i < zombies.Count; i++)
         {
-            if (zombies[i] != null)
-            {
-                zombies[i].transform.position = zombieStartPositions[i];
-                AICharacterControl zombieControl = zombies[i].GetComponent<AICharacterControl>();
-                if (zombieControl != null)
-                {
-                    zombieControl.Clearflags();
-                }
-            }
+            zombies[i].transform.position = zombieStartPositions[i];
+            zombies[i].GetComponent<AICharacterControl>().Clearflags();
         }
 
         // Each side's zombies walk to their wander target.

@@ -34,13 +34,9 @@ public class ZombieAudioController : MonoBehaviour
         PlayRandom(zombieLightHits);
     }
 
-    // An empty list plays nothing.
     void PlayRandom(List<AudioClip> clips)
     {
-        if (clips != null && clips.Count > 0)
-        {
-            int rand = Random.Range(0, clips.Count);
-            audioSource.PlayOneShot(clips[rand]);
-        }
+        int rand = Random.Range(0, clips.Count);
+        audioSource.PlayOneShot(clips[rand]);
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Helpers shared by the post-processing code; Destroy releases an object such as a cached
- * material through Object.Destroy, ignoring null.
+ * material through Object.Destroy.
  */
 namespace UnityEngine.PostProcessing
 {
@@ -8,8 +8,7 @@ namespace UnityEngine.PostProcessing
     {
         public static void Destroy(UnityEngine.Object obj)
         {
-            if (obj != null)
-                Object.Destroy(obj);
+            Object.Destroy(obj);
         }
     }
 }
