@@ -116,7 +116,7 @@ public class MenuNavigation : MonoBehaviour
         switch ((int)currentMenu)
         {
             case (int)MenuPanel.Main:
-                if (EventSystem.current.currentSelectedGameObject.ToString() != credits.gameObject.ToString())
+                if (EventSystem.current.currentSelectedGameObject.ToString() != creditsButton.ToString())
                 { 
                     menuSignSpotlight.enabled = true;
                     creditsSignSpotlight.enabled = false;
