@@ -246,6 +246,10 @@ public static class GameScene
         Kit.Particles("redBloom", meat);
         Engine.Prefab(meat);
         GameObject spawner = Kit.Obj("MeatSpawner", player, new Vector3(0, 1.5f, 0.6f));
+        // ThrowMeat throws along -forward for the vertical stick and along right for the
+        // horizontal one, from the rotation the spawner has at Start; turned so stick up throws
+        // toward +x and stick right toward -z, as the camera sees them.
+        spawner.transform.localEulerAngles = new Vector3(0, -90, 180);
         GameObject dummy = Kit.Obj("DummyMeat", player, new Vector3(-0.3f, 1.2f, 0.2f));
         Kit.Render<MeshRenderer>(dummy, Kit.Mat("Meat", new Color(0.7f, 0.2f, 0.2f)));
 
