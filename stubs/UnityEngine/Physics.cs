@@ -324,10 +324,15 @@ namespace UnityEngine
             return depth < float.PositiveInfinity;
         }
 
+        // Stops a body moving into a surface; friction takes off sliding speed in step with how hard it pressed.
         static void RemoveApproach(Rigidbody rb, Vector3 n)
         {
             float into = Vector3.Dot(rb.velocity, n);
-            if (into < 0) rb.velocity -= n * into;
+            if (into >= 0) return;
+            rb.velocity -= n * into;
+            Vector3 slide = rb.velocity - n * Vector3.Dot(rb.velocity, n);
+            float loss = 0.6f * -into;
+            rb.velocity -= slide.magnitude <= loss ? slide : slide.normalized * loss;
         }
 
         // Pushes each moving body out of the solid colliders that have no body, deepest contact first.
