@@ -335,6 +335,7 @@ public class AnnouncerScript : MonoBehaviour
         {
             audioSource.PlayOneShot(playerDeathClips[rand]);
             timeSinceLastAudio = 0.0f;
+            lastPlayed = playerDeathClips[rand];
         }
         else if (playerDeathClips[rand] == null)
         {
@@ -358,6 +359,7 @@ public class AnnouncerScript : MonoBehaviour
             {
                 audioSource.PlayOneShot(goalClips[goalrand]);
                 timeSinceLastAudio = 0.0f;
+                lastPlayed = goalClips[goalrand];
             }
         }
         else
@@ -392,6 +394,7 @@ public class AnnouncerScript : MonoBehaviour
             {
                 audioSource.PlayOneShot(shockClips[rand]);
                 timeSinceLastAudio = 0.0f;
+                lastPlayed = shockClips[rand];
             }
             else if (shockClips[rand] == null)
             {

@@ -34,6 +34,7 @@ public class ProfilesScript : MonoBehaviour
         {
             if (safetyCounter > 5)
             {
+                safetyCounter = 0;
                 return null;
             }
             lastNoise = deathScreams[rand];
@@ -55,6 +56,7 @@ public class ProfilesScript : MonoBehaviour
         {
             if (safetyCounter > 5)
             {
+                safetyCounter = 0;
                 return null;
             }
             lastNoise = effort[rand];
@@ -77,6 +79,7 @@ public class ProfilesScript : MonoBehaviour
             if (safetyCounter > 5)
             {
                 Debug.Log("SAFETY");
+                safetyCounter = 0;
                 return null;
             }
             lastNoise = shockedScreams[rand];
@@ -98,6 +101,7 @@ public class ProfilesScript : MonoBehaviour
         {
             if (safetyCounter > 5)
             {
+                safetyCounter = 0;
                 return null;
             }
             lastNoise = whoa[rand];
@@ -119,6 +123,7 @@ public class ProfilesScript : MonoBehaviour
         {
             if (safetyCounter > 5)
             {
+                safetyCounter = 0;
                 return null;
             }
             lastNoise = yes[rand];

@@ -24,7 +24,22 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
-        public bool isKinematic;
+        bool m_Kinematic;
+
+        // As in Unity, a body made kinematic stops: its velocities are cleared.
+        public bool isKinematic
+        {
+            get { return m_Kinematic; }
+            set
+            {
+                if (value)
+                {
+                    velocity = Vector3.zero;
+                    angularVelocity = Vector3.zero;
+                }
+                m_Kinematic = value;
+            }
+        }
         public bool useGravity = true;
         public RigidbodyConstraints constraints;
         public float maxAngularVelocity = 7f;
