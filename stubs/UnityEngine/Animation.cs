@@ -58,15 +58,6 @@ namespace UnityEngine
         RuntimeAnimatorController Controller { get { return runtimeAnimatorController != null ? runtimeAnimatorController : RuntimeAnimatorController.empty; } }
         string CurrentState { get { return m_State ?? Controller.defaultState; } }
 
-        public static int StringToHash(string name)
-        {
-            uint h = 2166136261;
-            foreach (byte b in Encoding.UTF8.GetBytes(name ?? "")) { h ^= b; h *= 16777619; }
-            int hash = (int)h;
-            s_Names[hash] = name;
-            return hash;
-        }
-
         static string NameOf(int hash)
         {
             return s_Names.TryGetValue(hash, out string n) ? n : hash.ToString(CultureInfo.InvariantCulture);
@@ -96,7 +87,6 @@ namespace UnityEngine
         public void SetTrigger(string name) { Touch(name); if (!m_Triggers.Contains(name)) m_Triggers.Add(name); }
         public void SetTrigger(int id) { SetTrigger(NameOf(id)); }
         public void ResetTrigger(string name) { m_Triggers.Remove(name); }
-        public void ResetTrigger(int id) { ResetTrigger(NameOf(id)); }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }

@@ -25,7 +25,7 @@ namespace UnityEngine
         // Host side: fired for each sound that starts, with its source and clip.
         public static event Action<AudioSource, AudioClip> started;
 
-        class Shot { public AudioClip clip; public float remaining; }
+        class Shot { public float remaining; }
 
         readonly List<Shot> m_Shots = new List<Shot>();
         bool m_Playing, m_Paused;
@@ -35,8 +35,8 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
+        public bool loop { get; }
+        public bool mute { get; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public float time
@@ -60,7 +60,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null) return;
-            m_Shots.Add(new Shot { clip = clip, remaining = clip.length });
+            m_Shots.Add(new Shot { remaining = clip.length });
             Started(clip);
         }
 

@@ -25,9 +25,7 @@ namespace UnityEngine
         public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
         public static bool GetButton(string buttonName) { return s_Held.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return WentDown(buttonName); }
-        public static bool GetButtonUp(string buttonName) { return WentUp(buttonName); }
         public static bool GetKey(KeyCode key) { return s_Held.Contains(Key(key)); }
-        public static bool GetKeyDown(KeyCode key) { return WentDown(Key(key)); }
         public static bool GetKeyUp(KeyCode key) { return WentUp(Key(key)); }
         public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
         public static bool anyKeyDown { get { return s_Down.Any(d => d.Value == Time.frameCount && !d.Key.StartsWith("mouse")); } }
@@ -52,7 +50,6 @@ namespace UnityEngine
         public static void HoldKey(KeyCode key) { Hold(Key(key)); }
         public static void ReleaseKey(KeyCode key) { Release(Key(key)); }
         public static void PressKeys(params KeyCode[] keys) { foreach (KeyCode k in keys) Press(Key(k)); }
-        public static void SetMouseButton(int button, bool held) { if (held) Hold(Mouse(button)); else Release(Mouse(button)); }
 
         internal static void EndFrame()
         {

@@ -8,16 +8,15 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
         FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -48,7 +47,7 @@ namespace UnityEngine
         float m_Mass = 1f;
 
         public float mass { get { return m_Mass; } set { m_Mass = Mathf.Max(value, 1e-7f); } }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Vector3 position { get { return transform.position; } }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
@@ -179,27 +178,18 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
         static readonly Vector3 s_DefaultGravity = new Vector3(0f, -9.81f, 0f);
         public static Vector3 gravity = s_DefaultGravity;
         public static bool queriesHitTriggers = true;
@@ -239,34 +229,14 @@ namespace UnityEngine
 
         // ---- Queries ----
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(origin, direction, 0f, out _, maxDistance, layerMask, queryTriggerInteraction);
-        }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             return Cast(origin, direction, 0f, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(ray.origin, ray.direction, 0f, out _, maxDistance, layerMask, queryTriggerInteraction);
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(ray.origin, ray.direction, 0f, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-        }
 
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(origin, direction, radius, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-        }
         public static bool SphereCast(Ray ray, float radius, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             return Cast(ray.origin, ray.direction, radius, out _, maxDistance, layerMask, queryTriggerInteraction);
-        }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(ray.origin, ray.direction, radius, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
         }
 
         // A ray (or a sphere of the radius swept along it) against every collider's bounds; the nearest hit wins.
@@ -286,7 +256,7 @@ namespace UnityEngine
                 if (!Enter(origin, dir, b, out float distance, out Vector3 normal)) continue;
                 if (distance > maxDistance + RayTolerance || distance >= best) continue;
                 best = distance;
-                hit = new RaycastHit { collider = c, distance = distance, normal = normal, point = origin + dir * distance - normal * radius };
+                hit = new RaycastHit { normal = normal };
             }
             return best < float.PositiveInfinity;
         }
@@ -410,8 +380,6 @@ namespace UnityEngine
         {
             List<Rigidbody> bodies = Object.FindObjectsOfType<Rigidbody>().Where(r => r.Live).ToList();
             foreach (Rigidbody rb in bodies) if (!rb.isKinematic) rb.Integrate(dt);
-            var moving = new Dictionary<Rigidbody, Vector3>();
-            foreach (Rigidbody rb in bodies) moving[rb] = rb.velocity;
 
             List<Collider> colliders = LiveColliders();
             var owner = new Dictionary<Collider, Rigidbody>();
@@ -456,12 +424,8 @@ namespace UnityEngine
                 }
                 else if (!had)
                 {
-                    Rigidbody ra = owner[a], rb = owner[b];
-                    Vector3 va = Vector3.zero, vb = Vector3.zero;
-                    if (ra != null) moving.TryGetValue(ra, out va);
-                    if (rb != null) moving.TryGetValue(rb, out vb);
-                    messages.Add((a.gameObject, "OnCollisionEnter", new Collision { collider = b, rigidbody = rb, relativeVelocity = vb - va }));
-                    messages.Add((b.gameObject, "OnCollisionEnter", new Collision { collider = a, rigidbody = ra, relativeVelocity = va - vb }));
+                    messages.Add((a.gameObject, "OnCollisionEnter", new Collision { collider = b }));
+                    messages.Add((b.gameObject, "OnCollisionEnter", new Collision { collider = a }));
                 }
             }
             s_Contacts = now;

@@ -71,20 +71,12 @@ namespace UnityEngine
         public Color color { get { return GetColor(s_Color); } set { SetColor(s_Color, value); } }
         public Texture mainTexture { get { return GetTexture(s_MainTex); } set { SetTexture(s_MainTex, value); } }
 
-        public bool HasProperty(string name) { return HasProperty(Shader.PropertyToID(name)); }
-        public bool HasProperty(int id)
-        {
-            return m_Floats.ContainsKey(id) || m_Colors.ContainsKey(id) || m_Textures.ContainsKey(id) || m_Offsets.ContainsKey(id);
-        }
-
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public void SetFloat(int id, float value) { m_Floats[id] = value; }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
         public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 
-        public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
         public void SetColor(int id, Color value) { m_Colors[id] = value; }
-        public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
         public Color GetColor(int id) { Color c; return m_Colors.TryGetValue(id, out c) ? c : new Color(0f, 0f, 0f, 0f); }
 
         public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
@@ -107,28 +99,21 @@ namespace UnityEngine
     public class Texture : Object
     {
         protected Texture() { }
-        public int width { get; set; }
-        public int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public Texture2D(int width, int height) { }
     }
 
     public sealed class Sprite : Object
     {
         Sprite() { }
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite { texture = texture };
         }
     }
 
@@ -142,7 +127,6 @@ namespace UnityEngine
         public Material sharedMaterial
         {
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set { Put(value, false); }
         }
 
         public Material[] sharedMaterials
@@ -272,11 +256,6 @@ namespace UnityEngine
             s_Modes = (Resolution[])modes.Clone();
             s_Current = current;
             Screen.fullScreen = fullScreen;
-        }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            SetResolution(width, height, fullscreen, 0);
         }
 
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)

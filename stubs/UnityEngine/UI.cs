@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> m_Calls = new List<Delegate>();
 
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-
         // A copy with the same listeners, for a cloned component.
         internal T Copy<T>() where T : UnityEventBase
         {
@@ -27,14 +25,12 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.RemoveAll(d => d.Equals(call)); }
         public void Invoke() { foreach (UnityAction call in m_Calls.ToArray()) call(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.RemoveAll(d => d.Equals(call)); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in m_Calls.ToArray()) call(arg0); }
     }
 }
@@ -43,10 +39,7 @@ namespace UnityEngine.UI
 {
     using UnityEngine.Events;
 
-    public abstract class Graphic : MonoBehaviour
-    {
-        public Color color = Color.white;
-    }
+    public abstract class Graphic : MonoBehaviour { }
 
     public class Text : Graphic
     {
@@ -72,14 +65,13 @@ namespace UnityEngine.UI
 
     public struct Navigation
     {
-        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+        public enum Mode { None = 0, Automatic = 3 }
         public Mode mode;
     }
 
     public class Selectable : MonoBehaviour
     {
         public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
-        public bool interactable = true;
     }
 
     public class Button : Selectable
@@ -176,7 +168,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return s_Current != null && Engine.objects.Contains(s_Current.gameObject) ? s_Current : null; }
-            set { s_Current = value; }
         }
 
         public GameObject currentSelectedGameObject { get; private set; }
