@@ -353,8 +353,6 @@ namespace UnityEngine
         // Host side: marks a root object as a prefab asset, kept out of the scene and never woken; Instantiate makes live copies.
         public static GameObject Prefab(GameObject g) { g.m_Prefab = true; return g; }
 
-        // Fired after each frame's end, for host-side listeners such as a test or a recorder.
-        public static event Action frameEnded;
 
         internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.m_Destroyed).ToList(); }
 
@@ -439,7 +437,6 @@ namespace UnityEngine
             ForEachBehaviour("OnGUI");
             Input.EndFrame();
             EndOfFrame();
-            frameEnded?.Invoke();
         }
 
         // Runs frames for the given game time.
