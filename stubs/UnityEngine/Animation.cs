@@ -155,13 +155,6 @@ namespace UnityEngine
             if (!handled && applyRootMotion) transform.position += deltaPosition;
         }
 
-        internal override void OnCloned()
-        {
-            m_State = null;
-            m_StateTime = 0f;
-            deltaPosition = Vector3.zero;
-        }
-
         internal override string Describe()
         {
             var sb = new StringBuilder("animator state=" + CurrentState);
@@ -193,7 +186,6 @@ namespace UnityEngine
 
         internal override void Tick(float dt) { if (m_Playing) m_Time += dt; }
 
-        internal override void OnCloned() { m_Emitted = 0; m_Time = 0f; }
 
         internal override string Describe()
         {

@@ -102,13 +102,6 @@ namespace UnityEngine
             m_Shots.RemoveAll(s => s.remaining <= 1e-5f);
         }
 
-        internal override void OnCloned()
-        {
-            m_Playing = m_Paused = false;
-            m_Time = 0f;
-            m_Last = null;
-        }
-
         internal override string Describe()
         {
             if (!isPlaying) return "audio idle";
@@ -180,7 +173,6 @@ namespace UnityEngine.Video
             m_Prepared = true;
         }
 
-        internal override void OnCloned() { m_Playing = m_Preparing = m_Prepared = false; }
 
         internal override string Describe()
         {

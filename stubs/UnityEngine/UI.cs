@@ -12,14 +12,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal List<Delegate> m_Calls = new List<Delegate>();
-
-        // A copy with the same listeners, for a cloned component.
-        internal T Copy<T>() where T : UnityEventBase
-        {
-            var e = (T)MemberwiseClone();
-            e.m_Calls = new List<Delegate>(m_Calls);
-            return e;
-        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -80,7 +72,6 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
-        internal override void OnCloned() { onClick = onClick?.Copy<ButtonClickedEvent>(); }
         internal override string Describe() { return "button"; }
     }
 
@@ -103,7 +94,6 @@ namespace UnityEngine.UI
             onValueChanged?.Invoke(v);
         }
 
-        internal override void OnCloned() { onValueChanged = onValueChanged?.Copy<SliderEvent>(); }
         internal override string Describe() { return "slider " + m_Value.ToString("0.00", CultureInfo.InvariantCulture); }
     }
 
@@ -126,7 +116,6 @@ namespace UnityEngine.UI
             }
         }
 
-        internal override void OnCloned() { onValueChanged = onValueChanged?.Copy<ScrollEvent>(); }
         internal override string Describe() { return "scrollbar " + m_Value.ToString("0.00", CultureInfo.InvariantCulture); }
     }
 
@@ -148,7 +137,6 @@ namespace UnityEngine.UI
             }
         }
 
-        internal override void OnCloned() { onValueChanged = onValueChanged?.Copy<ToggleEvent>(); }
         internal override string Describe() { return m_IsOn ? "toggle on" : "toggle off"; }
     }
 
