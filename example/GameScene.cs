@@ -25,6 +25,11 @@ public static class GameScene
         Kit.Box(field, new Vector3(24, 1, 32));
         GameObject meatDestroyer = Kit.Obj("MeatDestroyer", (Transform)null, new Vector3(0, 2, 0));
         BoxCollider arena = Kit.Box(meatDestroyer, new Vector3(22, 6, 30), true);
+        // Walls round the field's edge, behind the goals and along the sides
+        Kit.Box(Kit.Obj("WallRedEnd", (Transform)null, new Vector3(0, 1.5f, -16.5f)), new Vector3(26, 3, 1));
+        Kit.Box(Kit.Obj("WallBlueEnd", (Transform)null, new Vector3(0, 1.5f, 16.5f)), new Vector3(26, 3, 1));
+        Kit.Box(Kit.Obj("WallNearSide", (Transform)null, new Vector3(-12.5f, 1.5f, 0)), new Vector3(1, 3, 32));
+        Kit.Box(Kit.Obj("WallFarSide", (Transform)null, new Vector3(12.5f, 1.5f, 0)), new Vector3(1, 3, 32));
 
         // The ball and its launcher
         GameObject ball = Kit.Obj("Ball", (Transform)null, new Vector3(0, 0.5f, 0), "Ball");
@@ -127,7 +132,7 @@ public static class GameScene
 
         // Arena effects
         GameObject redGate = Gate("ZombieGateRed", new Vector3(-10, 0, -10), "ZombieRed");
-        GameObject blueGate = Gate("ZombieGateBlue", new Vector3(-10, 0, 10), null);
+        GameObject blueGate = Gate("ZombieGateBlue", new Vector3(-10, 0, 10), "ZombieRed");
         Kit.Add<LightFlasher>(Kit.Obj("FlasherLight", (Transform)null, new Vector3(0, 8, 0))).gameObject.AddComponent<Light>();
         GameObject gib = Kit.Obj("Gib", (Transform)null, new Vector3(2, 0.1f, 2));
         Kit.Render<MeshRenderer>(gib, Kit.Mat("GibMat", new Color(0.6f, 0, 0, 0.6f)));
@@ -245,7 +250,7 @@ public static class GameScene
         Kit.Add<PlayerColour>(meat).playerColour = colour;
         Kit.Particles("redBloom", meat);
         Engine.Prefab(meat);
-        GameObject spawner = Kit.Obj("MeatSpawner", player, new Vector3(0, 1.5f, 0.6f));
+        GameObject spawner = Kit.Obj("MeatSpawner", player, new Vector3(0, 2.3f, 0.6f));
         // ThrowMeat throws along -forward for the vertical stick and along right for the
         // horizontal one, from the rotation the spawner has at Start; turned so stick up throws
         // toward +x and stick right toward -z, as the camera sees them.

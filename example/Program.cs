@@ -93,7 +93,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Selects the object in its player's event system and invokes its button, as a press of Submit would.
+    /// Selects the object in its player's event system and invokes its button, or flips its toggle, as a press of Submit would.
     /// </summary>
     public static void Click(GameObject target)
     {
@@ -106,7 +106,14 @@ public static class Program
         {
             system.SetSelectedGameObject(target);
         }
-        target.GetComponent<Button>().onClick.Invoke();
+        if (target.GetComponent<Toggle>() != null)
+        {
+            target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
+        }
+        else
+        {
+            target.GetComponent<Button>().onClick.Invoke();
+        }
     }
 
     public static void Slide(GameObject target, float value)

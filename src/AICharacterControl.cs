@@ -228,7 +228,7 @@ public class AICharacterControl : MonoBehaviour
         zombieAttackDone = true;
     }
 
-    public IEnumerator TurnOnEatCollider(Collider eatCollider) // turns on a collider for when the zombie has killed the player
+    public IEnumerator TurnOnEatCollider(Collider eatCollider) // turns on a collider for a moment when the zombie has killed the player
     {
         eatCollider.GetComponent<ZombieTargets>().eatCollider.enabled = true;
 
@@ -236,7 +236,7 @@ public class AICharacterControl : MonoBehaviour
 
         yield return new WaitForSeconds(.01f);
 
-        eatCollider.GetComponent<ZombieTargets>().eatCollider.enabled = true;
+        eatCollider.GetComponent<ZombieTargets>().eatCollider.enabled = false;
 
     }
 

@@ -127,7 +127,7 @@ public class MatchTests
         GameObject red = Play.Find("RedPlayer_P1");
         Rigidbody ball = Play.Find<Rigidbody>("Ball");
         Animator zombie = Play.Find<Animator>("RedPlayerChaseZombie3");
-        AudioSource crowd = Play.Find<AudioSource>("Crowd");
+        AudioSource announcer = Play.Find<AudioSource>("PersistentScene");
         Play.Wait(2.5f);
         Assert.That(Play.WalkTo("P1", red, new Vector3(0, 0, -1.2f), 0.3f));
         Play.WalkTo("P1", red, new Vector3(0, 0, 5f), 0.3f, 0.4f);
@@ -136,12 +136,11 @@ public class MatchTests
 
         Play.Do("press Pause_P1", "wait 0.02");
         Vector3 position = ball.position;
-        float crowdTime = crowd.time;
         Play.Wait(0.5f);
         Assert.That(Play.Find("PausePanel").activeSelf);
         Assert.That(ball.position == position && ball.velocity == Vector3.zero, "the ball stops");
         Assert.That(zombie.speed + red.GetComponent<Animator>().speed, Is.EqualTo(0f));
-        Assert.That(crowd.time, Is.EqualTo(crowdTime), "the crowd's sound is paused");
+        Assert.That(announcer.isPlaying, Is.False, "the announcer's sound is paused");
 
         Play.Do("click Options", "wait 0.05");
         foreach (string panel in new[] { "Audio", "Display", "Controls" })
@@ -157,8 +156,7 @@ public class MatchTests
         Assert.That(GameObject.Find("PausePanel"), Is.Null);
         Assert.That(Vector3.Distance(ball.velocity, velocity), Is.LessThan(0.05f), "the ball rolls on");
         Assert.That(zombie.speed, Is.EqualTo(1f));
-        Play.Wait(0.2f);
-        Assert.That(crowd.time, Is.GreaterThan(crowdTime));
+        Assert.That(announcer.isPlaying, "and goes on");
 
         // After a death red's list holds more than one player; the main menu keeps each team's last.
         TeamData teams = UnityEngine.Object.FindObjectOfType<TeamData>();
@@ -167,6 +165,14 @@ public class MatchTests
         Play.Do("press Pause_P2", "wait 0.05", "click ReturnToMainMenu", "wait 0.05");
         Assert.That(Play.Scene, Is.EqualTo("MainMenu"));
         Assert.That(teams.RedTeam.Concat(teams.BlueTeam), Is.EqualTo(last));
+
+        // The next round still ends: nothing paused before the return holds up the winner.
+        Play.Do("wait 1.8", "click PlayButton", "wait 0.6", "press Jump_P1", "wait 0.1", "press Jump_P2", "wait 1");
+        Assert.That(Play.Scene, Is.EqualTo("Game"));
+        Play.Wait(2.5f);
+        Play.Find<CountDownClock>("GameController").roundSeconds = 2f;
+        Play.Find("Ball").transform.position = new Vector3(0, 1, 14.5f);
+        Assert.That(Until(() => Play.Scene == "EndGame", 15f), "the round after the main menu ends");
     }
 
     [Test]
@@ -217,6 +223,7 @@ public class MatchTests
         Light flasher = Play.Find<Light>("FlasherLight");
         Play.Wait(0.1f);
         Assert.That(gate.GetBool("OpenExterior") && !Play.Heard("gateOpen"), "the gate opens at the start");
+        Assert.That(Play.Find<Animator>("ZombieGateBlue").GetBool("OpenExterior"), "and so does blue's");
         Play.Wait(0.5f);
         Assert.That(Play.Heard("gateOpen on ZombieGateRed"));
         bool on = flasher.enabled;

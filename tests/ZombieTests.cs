@@ -154,12 +154,15 @@ public class ZombieTests
         Assert.That(Look(red), Is.Not.EqualTo(look));
         Assert.That(team.RedTeam.Select(p => p.deseased), Is.EqualTo(new[] { true, false }), "the first one marked dead");
 
+        Assert.That(RunUntil(() => Apart(red, cage) > 0.1f, 3f));
+        float leftCage = Time.time;
         Assert.That(RunUntil(() => !Dead(red), 3f), "alive again");
         Assert.That(Apart(red, Play.Find("RedPlayerStart")), Is.LessThan(0.6f), "walked out of the cage");
         Assert.That(Play.Find<Animator>("RedCage").GetBool("OpenInterior"), Is.False, "the cage shut behind him");
         Play.Wait(0.1f);
         Assert.That(RedZombies.Select(TargetOf), Has.All.SameAs(red), "chased again");
         Assert.That(RunUntil(() => Dead(red), 6f), "and caught again");
+        Assert.That(Time.time - leftCage, Is.GreaterThan(1.5f), "after a hold of 1.5 s outside the cage");
         Assert.That(Play.Heard("playerDeath"), "the announcer calls a death");
     }
 

@@ -45,7 +45,7 @@ namespace UnityEngine
             set { m_Time = Mathf.Clamp(value, 0f, clip != null ? clip.length : 0f); }
         }
 
-        public bool isPlaying { get { return isActiveAndEnabled && (m_Playing || m_Shots.Count > 0); } }
+        public bool isPlaying { get { return isActiveAndEnabled && !m_Paused && (m_Playing || m_Shots.Count > 0); } }
 
         public void Play()
         {
@@ -104,7 +104,7 @@ namespace UnityEngine
 
         internal override string Describe()
         {
-            if (!isPlaying) return "audio idle";
+            if (!isActiveAndEnabled || !(m_Playing || m_Shots.Count > 0)) return "audio idle";
             AudioClip shown = m_Playing ? clip : m_Last;
             return "audio " + (m_Paused ? "paused" : "playing") + " clip=" + (shown != null ? shown.name : "none")
                 + " vol=" + volume.ToString("0.00", CultureInfo.InvariantCulture) + (mute ? " muted" : "");

@@ -92,6 +92,10 @@ namespace UnityEngine
             string text = name + " " + color;
             foreach (var f in m_Floats.OrderBy(f => f.Key))
                 text += " " + Shader.PropertyName(f.Key) + "=" + f.Value.ToString("0.###", CultureInfo.InvariantCulture);
+            foreach (var t in m_Textures.Where(t => t.Value).OrderBy(t => t.Key))
+                text += " " + Shader.PropertyName(t.Key) + "=" + t.Value.name;
+            foreach (var o in m_Offsets.Where(o => o.Value.x != 0f || o.Value.y != 0f).OrderBy(o => o.Key))
+                text += " " + Shader.PropertyName(o.Key) + ".offset=" + o.Value;
             return text;
         }
     }
