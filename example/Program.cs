@@ -106,9 +106,10 @@ public static class Program
         {
             system.SetSelectedGameObject(target);
         }
-        if (target.GetComponent<Toggle>() != null)
+        Toggle toggle = target.GetComponent<Toggle>();
+        if (toggle != null)
         {
-            target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
+            toggle.isOn = !toggle.isOn;
         }
         else
         {

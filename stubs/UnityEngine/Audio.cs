@@ -45,7 +45,10 @@ namespace UnityEngine
             set { m_Time = Mathf.Clamp(value, 0f, clip != null ? clip.length : 0f); }
         }
 
-        public bool isPlaying { get { return isActiveAndEnabled && !m_Paused && (m_Playing || m_Shots.Count > 0); } }
+        public bool isPlaying { get { return isActiveAndEnabled && !m_Paused && sounding; } }
+
+        // A clip or a one-shot under way, paused or not.
+        bool sounding { get { return m_Playing || m_Shots.Count > 0; } }
 
         public void Play()
         {
@@ -72,7 +75,7 @@ namespace UnityEngine
             m_Shots.Clear();
         }
 
-        public void Pause() { if (m_Playing || m_Shots.Count > 0) m_Paused = true; }
+        public void Pause() { if (sounding) m_Paused = true; }
         public void UnPause() { m_Paused = false; }
 
         void Started(AudioClip c)
@@ -104,7 +107,7 @@ namespace UnityEngine
 
         internal override string Describe()
         {
-            if (!isActiveAndEnabled || !(m_Playing || m_Shots.Count > 0)) return "audio idle";
+            if (!isActiveAndEnabled || !sounding) return "audio idle";
             AudioClip shown = m_Playing ? clip : m_Last;
             return "audio " + (m_Paused ? "paused" : "playing") + " clip=" + (shown != null ? shown.name : "none")
                 + " vol=" + volume.ToString("0.00", CultureInfo.InvariantCulture) + (mute ? " muted" : "");
