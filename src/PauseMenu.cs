@@ -226,6 +226,7 @@ public class PauseMenu : MonoBehaviour
         teamData.AddPlayer(TeamData.Teams.Red, lastRedPlayer);
         teamData.AddPlayer(TeamData.Teams.Blue, lastBluePlayer);
 
+        ResumeAudio();
         SceneManager.LoadScene("MainMenu");
     }
 

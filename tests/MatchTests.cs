@@ -161,6 +161,7 @@ public class MatchTests
         // After a death red's list holds more than one player; the main menu keeps each team's last.
         TeamData teams = UnityEngine.Object.FindObjectOfType<TeamData>();
         Assert.That(Until(() => teams.RedTeam.Count > 1, 15f));
+        Assert.That(Until(() => announcer.isPlaying, 25f), "the announcer speaks as the game pauses");
         PlayerData[] last = { teams.RedTeam.Last(), teams.BlueTeam.Last() };
         Play.Do("press Pause_P2", "wait 0.05", "click ReturnToMainMenu", "wait 0.05");
         Assert.That(Play.Scene, Is.EqualTo("MainMenu"));
@@ -172,6 +173,7 @@ public class MatchTests
         Play.Wait(2.5f);
         Play.Find<CountDownClock>("GameController").roundSeconds = 2f;
         Play.Find("Ball").transform.position = new Vector3(0, 1, 14.5f);
+        Assert.That(Until(() => announcer.isPlaying, 15f), "the announcer's calls are heard in the next game");
         Assert.That(Until(() => Play.Scene == "EndGame", 15f), "the round after the main menu ends");
     }
 
