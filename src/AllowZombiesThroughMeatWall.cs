@@ -16,6 +16,9 @@ public class AllowZombiesThroughMeatWall : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        Physics.IgnoreCollision(collision.gameObject.GetComponent<Collider>(), gameObject.GetComponent<Collider>());
+        if (collision.gameObject.tag == "Zombie" || collision.gameObject.tag == "PlayerChaseZombie")
+        {
+            Physics.IgnoreCollision(collision.gameObject.GetComponent<Collider>(), gameObject.GetComponent<Collider>());
+        }
     }
 }

@@ -124,11 +124,11 @@ public class AnnouncerScript : MonoBehaviour
 
 
         //DEBUG PEOPLE SCORING
-        if (Input.GetKey(KeyCode.R))
+        if (Input.GetKeyDown(KeyCode.R) && SceneManager.GetActiveScene().name == "Game")
         {
             AnnounceGoal(GameObject.Find("RedPlayer_P1"));
         }
-        if (Input.GetKey(KeyCode.B))
+        if (Input.GetKeyDown(KeyCode.B) && SceneManager.GetActiveScene().name == "Game")
         {
             AnnounceGoal(GameObject.Find("BluePlayer_P2"));
         }
@@ -140,11 +140,13 @@ public class AnnouncerScript : MonoBehaviour
         {
             currentAnnouncerVol += 5.0f;
             masterMix.audioMixer.SetFloat("AnnouncersVolume", currentAnnouncerVol);
+            toggleAnnouncers = false;
         }
         else if (Input.GetKeyUp(KeyCode.T) && Input.GetKey(KeyCode.LeftAlt))
         {
             currentAnnouncerVol -= 5.0f;
             masterMix.audioMixer.SetFloat("AnnouncersVolume", currentAnnouncerVol);
+            toggleAnnouncers = false;
         }
         else if (Input.GetKeyUp(KeyCode.T))
         {
@@ -155,7 +157,7 @@ public class AnnouncerScript : MonoBehaviour
             }
             else if (toggleAnnouncers)
             {
-                masterMix.audioMixer.SetFloat("AnnouncersVolume", defaultAnnouncervol);
+                masterMix.audioMixer.SetFloat("AnnouncersVolume", currentAnnouncerVol);
                 toggleAnnouncers = false;
             }
         }
@@ -165,11 +167,13 @@ public class AnnouncerScript : MonoBehaviour
         {
             currentMasterVol += 2.0f;
             masterMix.audioMixer.SetFloat("MasterVolume", currentMasterVol);
+            toggleMute = false;
         }
         else if (Input.GetKeyUp(KeyCode.M) && Input.GetKey(KeyCode.LeftAlt))
         {
             currentMasterVol -= 2.0f;
             masterMix.audioMixer.SetFloat("MasterVolume", currentMasterVol);
+            toggleMute = false;
         }
         else if (Input.GetKeyUp(KeyCode.M))
         {
@@ -180,7 +184,7 @@ public class AnnouncerScript : MonoBehaviour
             }
             else if (toggleMute)
             {
-                masterMix.audioMixer.SetFloat("MasterVolume", defaultMasterVol);
+                masterMix.audioMixer.SetFloat("MasterVolume", currentMasterVol);
                 toggleMute = false;
             }
         }
@@ -190,11 +194,13 @@ public class AnnouncerScript : MonoBehaviour
         {
             currentCrowdVol += 2.0f;
             masterMix.audioMixer.SetFloat("CrowdVolume", currentCrowdVol);
+            toggleCrowd = false;
         }
         else if (Input.GetKeyUp(KeyCode.C) && Input.GetKey(KeyCode.LeftAlt))
         {
             currentCrowdVol -= 2.0f;
             masterMix.audioMixer.SetFloat("CrowdVolume", currentCrowdVol);
+            toggleCrowd = false;
         }
         else if (Input.GetKeyUp(KeyCode.C))
         {
@@ -205,7 +211,7 @@ public class AnnouncerScript : MonoBehaviour
             }
             else if (toggleCrowd)
             {
-                masterMix.audioMixer.SetFloat("CrowdVolume", defaultCrowdVolume);
+                masterMix.audioMixer.SetFloat("CrowdVolume", currentCrowdVol);
                 toggleCrowd = false;
             }
         }
@@ -216,11 +222,13 @@ public class AnnouncerScript : MonoBehaviour
         {
             currentSFXVol += 2.0f;
             masterMix.audioMixer.SetFloat("SFXVolume", currentSFXVol);
+            toggleSFX = false;
         }
         else if (Input.GetKeyUp(KeyCode.X) && Input.GetKey(KeyCode.LeftAlt))
         {
             currentSFXVol -= 2.0f;
             masterMix.audioMixer.SetFloat("SFXVolume", currentSFXVol);
+            toggleSFX = false;
         }
         else if (Input.GetKeyUp(KeyCode.X))
         {
@@ -231,7 +239,7 @@ public class AnnouncerScript : MonoBehaviour
             }
             else if (toggleSFX)
             {
-                masterMix.audioMixer.SetFloat("SFXVolume", defaultSFXVolume);
+                masterMix.audioMixer.SetFloat("SFXVolume", currentSFXVol);
                 toggleSFX = false;
             }
         }
@@ -242,11 +250,13 @@ public class AnnouncerScript : MonoBehaviour
         {
             currentZombieVol += 2.0f;
             masterMix.audioMixer.SetFloat("ZombieVolume", currentZombieVol);
+            toggleZombie = false;
         }
         else if (Input.GetKeyUp(KeyCode.Z) && Input.GetKey(KeyCode.LeftAlt))
         {
             currentZombieVol -= 2.0f;
             masterMix.audioMixer.SetFloat("ZombieVolume", currentZombieVol);
+            toggleZombie = false;
         }
         else if (Input.GetKeyUp(KeyCode.Z))
         {
@@ -257,7 +267,7 @@ public class AnnouncerScript : MonoBehaviour
             }
             else if (toggleZombie)
             {
-                masterMix.audioMixer.SetFloat("ZombieVolume", defaultZombieVolume);
+                masterMix.audioMixer.SetFloat("ZombieVolume", currentZombieVol);
                 toggleZombie = false;
             }
         }
@@ -300,7 +310,8 @@ public class AnnouncerScript : MonoBehaviour
 
 
 
-            displayVolTimer += Time.deltaTime;
+            if (Event.current.type == EventType.Repaint)
+                displayVolTimer += Time.deltaTime;
         }
         else if (displayVolTimer > 5.0f)
         {
@@ -310,6 +321,7 @@ public class AnnouncerScript : MonoBehaviour
     }
     public IEnumerator startGame() //completed
     {
+        gameStarted = true;
         audioSource.Stop();
         yield return new WaitForSeconds(2.0f);
         int rand = Random.Range(0, gameStartClips.Count);
@@ -318,7 +330,6 @@ public class AnnouncerScript : MonoBehaviour
             audioSource.PlayOneShot(gameStartClips[rand]);
             timeSinceLastAudio = -2.0f;
         }
-        gameStarted = true;
 
 
     }
@@ -326,7 +337,7 @@ public class AnnouncerScript : MonoBehaviour
     public void AnnouncePlayerDeath() //completed
     {
         int rand = Random.Range(0, playerDeathClips.Count);
-        if (playerDeathClips[rand] == lastPlayed)
+        if (playerDeathClips[rand] == lastPlayed && playerDeathClips.Count > 1)
         {
             rand = Random.Range(0, playerDeathClips.Count);
             AnnouncePlayerDeath();
@@ -350,7 +361,7 @@ public class AnnouncerScript : MonoBehaviour
         if (rand > 2)
         {
             int goalrand = Random.Range(0, goalClips.Count);
-            if (goalClips[goalrand] == lastPlayed)
+            if (goalClips[goalrand] == lastPlayed && goalClips.Count > 1)
             {
                 goalrand = Random.Range(0, goalClips.Count);
                 AnnounceGoal(player);
@@ -417,7 +428,7 @@ public class AnnouncerScript : MonoBehaviour
     public void AnnounceFlavour()
     {
         int rand = Random.Range(0, flavourClips.Count);
-        if (flavourClips[rand] == lastPlayedFlavour)
+        if (flavourClips[rand] == lastPlayedFlavour && flavourClips.Count > 1)
         {
             rand = Random.Range(0, flavourClips.Count);
             AnnounceFlavour();

@@ -209,7 +209,8 @@ public class CountDownClock : MonoBehaviour
   void OnGUI()
   {
     //fade out/in the alpha value using a direction, a speed and delta time to convert the operation to units/seconds
-    alpha += fadeDir * FADE_SPEED * Time.deltaTime;
+    if (Event.current.type == EventType.Repaint)
+      alpha += fadeDir * FADE_SPEED * Time.deltaTime;
     //force (clamp) the number between 0 and 1 because GUI.color uses alpha values between 0 and 1
     alpha = Mathf.Clamp01(alpha);
 

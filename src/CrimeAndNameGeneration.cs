@@ -57,7 +57,7 @@ public class CrimeAndNameGeneration : MonoBehaviour
   {
     if (targetTeam == Teams.Blue)
     {
-      listBlueTeamNames.Add(player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count - 1)]);
+      listBlueTeamNames.Add(player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
       listBlueTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
 
       txtBluePlayerName.text = listBlueTeamNames.Last();
@@ -65,7 +65,7 @@ public class CrimeAndNameGeneration : MonoBehaviour
     }
     else if (targetTeam == Teams.Red)
     {
-      listRedTeamNames.Add(player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count - 1)]);
+      listRedTeamNames.Add(player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
       listRedTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
 
       txtRedPlayerName.text = listRedTeamNames.Last();
@@ -77,7 +77,7 @@ public class CrimeAndNameGeneration : MonoBehaviour
   {
     if (targetTeam == Teams.Blue)
     {
-      listBlueTeamNames.Add(player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count - 1)]);
+      listBlueTeamNames.Add(player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
       listBlueTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
 
       txtBluePlayerName.text = listBlueTeamNames.Last();
@@ -85,7 +85,7 @@ public class CrimeAndNameGeneration : MonoBehaviour
     }
     else if (targetTeam == Teams.Red)
     {
-      listRedTeamNames.Add(player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count - 1)]);
+      listRedTeamNames.Add(player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
       listRedTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
 
       txtRedPlayerName.text = listRedTeamNames.Last();

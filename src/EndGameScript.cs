@@ -90,13 +90,13 @@ public class EndGameScript : MonoBehaviour
 
             if (teamData.redFinalScore > teamData.blueFinalScore)
             {
-                Invoke("PlayWinnerAnim(redPlayer)", 2f);
+                Invoke("PlayRedWinnerAnim", 2f);
                 PlayWinnerAnim(redPlayer);
                 PlayLoserAnim(bluePlayer);
             }
             else if (teamData.blueFinalScore > teamData.redFinalScore)
             {
-                Invoke("PlayWinnerAnim(bluePlayer)", 2f);
+                Invoke("PlayBlueWinnerAnim", 2f);
                 PlayWinnerAnim(bluePlayer);
                 PlayLoserAnim(redPlayer);
             }
@@ -140,6 +140,16 @@ public class EndGameScript : MonoBehaviour
     public void PlayWinnerAnim(GameObject player)
     {
         player.gameObject.GetComponent<Animator>().SetTrigger("Winner");
+    }
+
+    void PlayRedWinnerAnim()
+    {
+        PlayWinnerAnim(redPlayer);
+    }
+
+    void PlayBlueWinnerAnim()
+    {
+        PlayWinnerAnim(bluePlayer);
     }
 
     // Update is called once per frame
@@ -323,14 +333,14 @@ public class EndGameScript : MonoBehaviour
 
     public void BothSelected()
     {
-        if(teamData.blueFinalScore > teamData.redFinalScore)
+        if(teamData != null && teamData.blueFinalScore > teamData.redFinalScore)
         {
             PlayerData dummy = teamData.RedTeam[teamData.RedTeam.Count - 1];
             teamData.RedTeam.Clear();
             teamData.BlueTeam.Clear();
             teamData.AddPlayer(TeamData.Teams.Red, dummy);
         }
-        else if(teamData.redFinalScore > teamData.blueFinalScore)
+        else if(teamData != null && teamData.redFinalScore > teamData.blueFinalScore)
         {
             PlayerData dummy = teamData.BlueTeam[teamData.BlueTeam.Count - 1];
             teamData.RedTeam.Clear();
@@ -398,7 +408,8 @@ public class EndGameScript : MonoBehaviour
 
     void OnGUI()
     {
-        alpha += fadeDir * FADE_SPEED * Time.deltaTime;
+        if (Event.current.type == EventType.Repaint)
+            alpha += fadeDir * FADE_SPEED * Time.deltaTime;
         alpha = Mathf.Clamp01(alpha);
 
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);

@@ -14,6 +14,7 @@ public class FireEffectStopZombies : MonoBehaviour
     public List<GameObject> meats;
     GameObject redPlayer;
     GameObject bluePlayer;
+    Coroutine stopping;
 
 	void Start ()
     {
@@ -74,6 +75,10 @@ public class FireEffectStopZombies : MonoBehaviour
         fireEffect.time = 0f;
         fireEffect.Play();
         smokeEffect.Play();
-        StartCoroutine(stopFireEffect(fireEffect, smokeEffect));
+        if (stopping != null)
+        {
+            StopCoroutine(stopping);
+        }
+        stopping = StartCoroutine(stopFireEffect(fireEffect, smokeEffect));
     }
 }

@@ -20,10 +20,12 @@ public class LightFlasher : MonoBehaviour {
         else if (thisLight.enabled == true)
         {
             thisLight.enabled = false;
+            timer = 0;
         }
         else
         {
             thisLight.enabled = true;
+            timer = 0;
         }
     }
 }

@@ -203,7 +203,8 @@ public class LogoSelect : MonoBehaviour {
     {
         if (GUIon)
         {
-            alpha += fadeDir * FADE_SPEED * Time.deltaTime;
+            if (Event.current.type == EventType.Repaint)
+                alpha += fadeDir * FADE_SPEED * Time.deltaTime;
             alpha = Mathf.Clamp01(alpha);
 
             GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
@@ -217,7 +218,7 @@ public class LogoSelect : MonoBehaviour {
     public float beginFade(int dir)
     {
         fadeDir = dir;
-        return (FADE_SPEED);
+        return (1f / FADE_SPEED);
     }
 
     IEnumerator loadGame()

@@ -88,18 +88,18 @@ public class MeatThrowIndicator : MonoBehaviour
           powerSlider.value = currentPower * powerScale;
         }
       }
-    }
-    else if (currentType == Types.Follow_And_Rotate)
-    {
-      gameObject.transform.position = new Vector3(player.transform.position.x, gameObject.transform.position.y, player.transform.position.z);
-      if (currentPlayer == Players.P1)
+      else if (currentType == Types.Follow_And_Rotate)
       {
-        gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.rotation.x, gameObject.transform.rotation.y, Mathf.Atan2(Input.GetAxis(p1Vertical), Input.GetAxis(p1Horizontal)) * 180 / 3.1415926535897931f);
-      }
+        gameObject.transform.position = new Vector3(player.transform.position.x, gameObject.transform.position.y, player.transform.position.z);
+        if (currentPlayer == Players.P1)
+        {
+          gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, gameObject.transform.localEulerAngles.y, Mathf.Atan2(Input.GetAxis(p1Vertical), Input.GetAxis(p1Horizontal)) * 180 / 3.1415926535897931f);
+        }
 
-      else if (currentPlayer == Players.P2)
-      {
+        else if (currentPlayer == Players.P2)
+        {
 
+        }
       }
     }
   }

@@ -33,6 +33,7 @@ public class MenuNavigation : MonoBehaviour
     LogoSelect logoSelect;
     float creditStartY;
     bool creditsPlaying;
+    Coroutine creditsRoll;
 
     void Awake()
     {
@@ -190,6 +191,7 @@ public class MenuNavigation : MonoBehaviour
                 break;
 
             case (int)MenuPanel.Credits:
+                StopCoroutine(creditsRoll);
                 creditsPlaying = false;
                 credits.transform.position = new Vector3(credits.transform.position.x, creditStartY, credits.transform.position.z);
                 EventSystem.current.SetSelectedGameObject(firstSelectables[0]);
@@ -248,7 +250,7 @@ public class MenuNavigation : MonoBehaviour
 
             case (int)MenuPanel.Credits:
                 EventSystem.current.SetSelectedGameObject(firstSelectables[5]);
-                StartCoroutine(PlayCredits());
+                creditsRoll = StartCoroutine(PlayCredits());
                 currentMenu = MenuPanel.Credits;
                 break;
         }

@@ -22,8 +22,11 @@ public class PauseMenu : MonoBehaviour
     public GameObject[] firstSelectables = new GameObject[5];
     public GameObject[] menuPanel = new GameObject[5];
 
+    Rigidbody[] pausedBodies = new Rigidbody[0];
     List<Vector3> prePauseVelocity = new List<Vector3>();
     List<Vector3> prePauseAngularVelocity = new List<Vector3>();
+    List<bool> prePauseKinematic = new List<bool>();
+    Animator[] pausedAnimators = new Animator[0];
     List<float> animatorSpeeds = new List<float>();
 
     void Start()
@@ -122,11 +125,13 @@ public class PauseMenu : MonoBehaviour
 
     void PausePhysics()
     {
-        Rigidbody[] balls = FindObjectsOfType<Rigidbody>();
+        Rigidbody[] balls = pausedBodies = FindObjectsOfType<Rigidbody>();
         prePauseAngularVelocity.Clear();
         prePauseVelocity.Clear();
+        prePauseKinematic.Clear();
         foreach (Rigidbody ball in balls)
         {
+            prePauseKinematic.Add(ball.isKinematic);
             prePauseVelocity.Add(ball.velocity);
             prePauseAngularVelocity.Add(ball.angularVelocity);
             ball.isKinematic = true;
@@ -135,20 +140,23 @@ public class PauseMenu : MonoBehaviour
 
     void ResumePhysics()
     {
-        Rigidbody[] balls = FindObjectsOfType<Rigidbody>();
+        Rigidbody[] balls = pausedBodies;
         int i = 0;
         foreach (Rigidbody ball in balls)
         {
-            ball.isKinematic = false;
-            ball.velocity = prePauseVelocity[i];
-            ball.angularVelocity = prePauseAngularVelocity[i];
+            if (ball != null && !prePauseKinematic[i])
+            {
+                ball.isKinematic = false;
+                ball.velocity = prePauseVelocity[i];
+                ball.angularVelocity = prePauseAngularVelocity[i];
+            }
             i += 1;
         }
     }
 
     void PauseAnimations()
     {
-        Animator[] animators = FindObjectsOfType<Animator>();
+        Animator[] animators = pausedAnimators = FindObjectsOfType<Animator>();
         animatorSpeeds.Clear();
         foreach (Animator animator in animators)
         {
@@ -159,11 +167,14 @@ public class PauseMenu : MonoBehaviour
 
     void ResumeAnimations()
     {
-        Animator[] animators = FindObjectsOfType<Animator>();
+        Animator[] animators = pausedAnimators;
         int i = 0;
         foreach (Animator animator in animators)
         {
-            animator.speed = animatorSpeeds[i];
+            if (animator != null)
+            {
+                animator.speed = animatorSpeeds[i];
+            }
             i += 1;
         }
     }

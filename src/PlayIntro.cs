@@ -34,9 +34,10 @@ public class PlayIntro : MonoBehaviour
     {
         if (GuiOn == true)
         {
-            // Alpha moves on every OnGUI call, which Unity can make several times per frame, so
-            // the fade runs at least FADE_SPEED per second; Clamp01 keeps it within 0 to 1.
-            alpha += fadeDir * FADE_SPEED * Time.deltaTime;
+            // Alpha moves once a frame, on the repaint, though Unity calls OnGUI for several
+            // events a frame; Clamp01 keeps it within 0 to 1.
+            if (Event.current.type == EventType.Repaint)
+                alpha += fadeDir * FADE_SPEED * Time.deltaTime;
             alpha = Mathf.Clamp01(alpha);
 
             GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);

@@ -34,12 +34,12 @@ public class PlayerData
 
         // Only 1 selects the female list; any other value uses the male names.
         if (playerMorph.sex == 1)
-            firstName = player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count - 1)];
+            firstName = player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)];
         else
-            firstName = player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count - 1)];
+            firstName = player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)];
 
-        lastName = player.listLastNames[Random.Range(0, player.listLastNames.Count - 1)];
-        crime = player.listCrimes[Random.Range(0, player.listCrimes.Count - 1)];
+        lastName = player.listLastNames[Random.Range(0, player.listLastNames.Count)];
+        crime = player.listCrimes[Random.Range(0, player.listCrimes.Count)];
         deseased = false;
 
     }

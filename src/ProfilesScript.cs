@@ -24,7 +24,7 @@ public class ProfilesScript : MonoBehaviour
     public AudioClip GetDeathScream()
     {
         int rand = Random.Range(0, deathScreams.Count);
-        if (deathScreams[rand] == lastNoise)
+        if (deathScreams[rand] == lastNoise && deathScreams.Count > 1)
         {
             rand = Random.Range(0, deathScreams.Count);
             safetyCounter++;
@@ -46,7 +46,7 @@ public class ProfilesScript : MonoBehaviour
     public AudioClip getEffort()
     {
         int rand = Random.Range(0, effort.Count);
-        if (effort[rand] == lastNoise)
+        if (effort[rand] == lastNoise && effort.Count > 1)
         {
             rand = Random.Range(0, effort.Count);
             safetyCounter++;
@@ -68,7 +68,7 @@ public class ProfilesScript : MonoBehaviour
     public AudioClip getShock()
     {
         int rand = Random.Range(0, shockedScreams.Count);
-        if (shockedScreams[rand] == lastNoise)
+        if (shockedScreams[rand] == lastNoise && shockedScreams.Count > 1)
         {
             rand = Random.Range(0, shockedScreams.Count);
             safetyCounter++;
@@ -91,7 +91,7 @@ public class ProfilesScript : MonoBehaviour
     public AudioClip getWhoa()
     {
         int rand = Random.Range(0, whoa.Count);
-        if (whoa[rand] == lastNoise)
+        if (whoa[rand] == lastNoise && whoa.Count > 1)
         {
             rand = Random.Range(0, whoa.Count);
             safetyCounter++;
@@ -113,7 +113,7 @@ public class ProfilesScript : MonoBehaviour
     public AudioClip getYes()
     {
         int rand = Random.Range(0, yes.Count);
-        if (yes[rand] == lastNoise)
+        if (yes[rand] == lastNoise && yes.Count > 1)
         {
             rand = Random.Range(0, yes.Count);
             safetyCounter++;

@@ -41,7 +41,7 @@ public class SettingsScript : MonoBehaviour
             possibleResolutions.Add(resolution.width.ToString() + "x" + resolution.height.ToString());
             possibleRefreshRates.Add(resolution.refreshRate.ToString() + "hz");
         }
-        possibleRefreshRates.Sort();
+        possibleRefreshRates = possibleRefreshRates.OrderBy(rate => int.Parse(rate.Replace("hz", ""))).ToList();
         possibleResolutions.Reverse();
         possibleRefreshRates.Reverse();
 

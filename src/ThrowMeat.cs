@@ -220,14 +220,14 @@ public class ThrowMeat : MonoBehaviour
 
 
                 // Power scales with how long the wind-up was held: over 0.5 seconds gives full
-                // power 1, and shorter holds use the raw time, so a 0.3 second hold launches at
-                // 30%.
+                // power 1, holds over 0.15 seconds count double, so a 0.3 second hold launches at
+                // 60%, and shorter holds use the raw time.
                 throwModifier = throwEndTime - throwStartTime;
                 if (throwModifier > 0.5f)
                 {
                     throwModifier = 1;
                 }
-                else if (throwModifier > 0.15 && throwModifier > 1)
+                else if (throwModifier > 0.15 && throwModifier <= 0.5f)
                 {
                     throwModifier = throwModifier * 2;
                 }

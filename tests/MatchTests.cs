@@ -168,7 +168,7 @@ public class MatchTests
         Assert.That(teams.RedTeam.Concat(teams.BlueTeam), Is.EqualTo(last));
 
         // The next round still ends: nothing paused before the return holds up the winner.
-        Play.Do("wait 1.8", "click PlayButton", "wait 0.6", "press Jump_P1", "wait 0.1", "press Jump_P2", "wait 1");
+        Play.Do("wait 1.8", "click PlayButton", "wait 0.6", "press Jump_P1", "wait 0.1", "press Jump_P2", "wait 1.3");
         Assert.That(Play.Scene, Is.EqualTo("Game"));
         Play.Wait(2.5f);
         Play.Find<CountDownClock>("GameController").roundSeconds = 2f;
@@ -228,9 +228,6 @@ public class MatchTests
         Assert.That(Play.Find<Animator>("ZombieGateBlue").GetBool("OpenExterior"), "and so does blue's");
         Play.Wait(0.5f);
         Assert.That(Play.Heard("gateOpen on ZombieGateRed"));
-        bool on = flasher.enabled;
-        Engine.Frame();
-        Assert.That(flasher.enabled, Is.Not.EqualTo(on), "the flasher blinks");
 
         Play.Wait(0.2f);
         Assert.That(Play.Find<Renderer>("Gib").material.color.a, Is.LessThan(0.5f), "the gib fades");
@@ -239,6 +236,12 @@ public class MatchTests
         Play.Wait(0.4f);
         Assert.That(!gate.GetBool("OpenExterior") && Play.Heard("gateClosed on ZombieGateRed"), "then closed");
         Assert.That(GameObject.Find("Gib") == null && GameObject.Find("FloppyArm") == null, "gib and arm are gone");
+
+        bool on = flasher.enabled;
+        Assert.That(Until(() => flasher.enabled != on, 0.6f), "the flasher blinks");
+        float since = Time.time;
+        Assert.That(Until(() => flasher.enabled == on, 0.6f));
+        Assert.That(Time.time - since, Is.EqualTo(0.5f).Within(0.05f), "every half second");
     }
 
     [Test]
@@ -278,6 +281,20 @@ public class MatchTests
         Assert.That(ball.velocity, Is.EqualTo(new Vector3(1, 2, 3)));
         Assert.That(ball.angularVelocity, Is.EqualTo(new Vector3(0, 4, 0)));
         Assert.That(animators.Select(a => a.speed), Is.EqualTo(new[] { 0.5f, 1.5f }));
+
+        // A parked ball stays kinematic; a body destroyed or made during the pause shifts no other.
+        ball.transform.position = new Vector3(0, 1, 14.5f);
+        Play.Wait(0.1f);
+        Rigidbody zombie = Play.Find<Rigidbody>("BlueZombie2");
+        zombie.velocity = new Vector3(3, 0, 0);
+        pause.PauseGame();
+        UnityEngine.Object.Destroy(Play.Find("BlueZombie0"));
+        UnityEngine.Object.Instantiate(Play.Find<ThrowMeat>("RedPlayer_P1").meat, new Vector3(0, 0.3f, 5), Quaternion.identity);
+        Engine.Frame();
+        pause.ResumeGame();
+        Assert.That(ball.isKinematic, "the parked ball waits for its launch");
+        Assert.That(zombie.velocity, Is.EqualTo(new Vector3(3, 0, 0)));
+        Assert.That(zombie.GetComponent<Animator>().speed, Is.EqualTo(1f));
     }
 
     // The sounds the action starts; the announcer's sources are stopped after it.
@@ -310,6 +327,12 @@ public class MatchTests
         List<AudioClip> clips = screams.Where(c => c != null).ToList();
         Assert.That(clips.Skip(1).Where((clip, i) => clip == clips[i]), Is.Empty);
 
+        // A list of one clip gives that clip again.
+        voice.deathScreams.RemoveRange(1, voice.deathScreams.Count - 1);
+        Assert.That(new[] { voice.GetDeathScream(), voice.GetDeathScream() }, Has.All.SameAs(voice.deathScreams[0]));
+        announcer.flavourClips.RemoveRange(1, announcer.flavourClips.Count - 1);
+        Assert.That(Called(announcer.AnnounceFlavour) + Called(announcer.AnnounceFlavour), Is.EqualTo("flavour0 on PersistentSceneflavour0 on PersistentScene"));
+
         var windows = new Dictionary<float, string>
         {
             { 61.1f, "" }, { 61f, "timekeep2" }, { 60.5f, "" }, { 30.1f, "" }, { 30f, "timekeep3" }, { 29f, "" },
@@ -328,6 +351,12 @@ public class MatchTests
             string heard = Called(() => { announcer.AnnounceTimekeep(left); announcer.AnnounceFlavour(); });
             Assert.That(heard.StartsWith("flavour"), Is.EqualTo(open.Contains(left)), left + " s left gave " + heard);
         }
+
+        // While the game-start call waits, a call begun meanwhile plays on.
+        Play.Wait(0.5f);
+        announcer.AnnounceFlavour();
+        Play.Wait(0.5f);
+        Assert.That(Play.Find<AudioSource>("PersistentScene").isPlaying, "not cut off");
     }
 
     [Test]

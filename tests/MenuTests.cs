@@ -107,6 +107,8 @@ public class MenuTests
         Play.Do("press Back_P1", "wait 0.1");
         Assert.That(Play.Find("CreditsRoll").transform.position.y, Is.EqualTo(0f));
         Assert.That(Selected.name, Is.EqualTo("PlayButton"));
+        Play.Do("click SettingsButton", "wait 52");
+        Assert.That(Distance("Main Camera", "CamSettings"), Is.LessThan(0.05f), "the credits left behind move nothing");
 
         Play.Do("click ExitButton");
         Assert.That(Application.quitRequested, Is.True);
@@ -145,7 +147,7 @@ public class MenuTests
         Assert.That(blueBanner.mainTexture.name, Is.EqualTo("LogoImage7"));
         Play.Do("press Jump_P1", "wait 0.1", "press Jump_P2", "wait 0.5");
         Assert.That(Play.Scene, Is.EqualTo("MainMenu"));
-        Play.Wait(0.5f);
+        Play.Wait(0.8f);
         Assert.That(Play.Scene, Is.EqualTo("Game"));
     }
 

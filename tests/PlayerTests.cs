@@ -164,7 +164,8 @@ public class PlayerTests
         GameObject tapped = Play.Find("MeatRed(Clone)");
         float held = Time.time - pressed;
         Assert.That(held, Is.LessThan(0.5f));
-        Assert.That(-tapped.GetComponent<Rigidbody>().velocity.z, Is.EqualTo(12f * held).Within(0.1f), "raw hold time");
+        Assert.That(held, Is.GreaterThan(0.15f));
+        Assert.That(-tapped.GetComponent<Rigidbody>().velocity.z, Is.EqualTo(24f * held).Within(0.2f), "a medium hold counts double");
         tapped.name = "Tapped";
 
         Throw(0.6f);
@@ -175,6 +176,11 @@ public class PlayerTests
         Throw();
         Assert.That(red.GetComponent<ThrowMeat>().waitingToThrow, Is.False);
         Assert.That(Spent(2), Is.False, "still two spent");
+
+        MeatThrowIndicator indicator = Play.Find<MeatThrowIndicator>("ThrowIndicator_P1");
+        indicator.currentType = MeatThrowIndicator.Types.Follow_And_Rotate;
+        Play.Do("axis Throw_Horizontal_P1 1", "wait 0.05");
+        Assert.That(indicator.transform.localEulerAngles.z, Is.EqualTo(0f).Within(0.5f), "follow and rotate turns in play");
     }
 
     [Test]

@@ -114,6 +114,9 @@ public class ZombieTests
         Assert.That(BlueZombies.Select(TargetOf), Has.All.SameAs(blue));
         Play.WalkTo("P1", red, new Vector3(4, 0, -12));
         Assert.That(meat.GetComponent<Rigidbody>().velocity.magnitude, Is.LessThan(0.01f), "the meat comes to rest");
+        meat.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
+        Play.Wait(0.2f);
+        Assert.That(meat.transform.position.x, Is.LessThan(11f), "the meat wall keeps meat in");
 
         string eater = null;
         Assert.That(RunUntil(() =>

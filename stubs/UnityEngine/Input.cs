@@ -26,6 +26,7 @@ namespace UnityEngine
         public static bool GetButton(string buttonName) { return s_Held.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return WentDown(buttonName); }
         public static bool GetKey(KeyCode key) { return s_Held.Contains(Key(key)); }
+        public static bool GetKeyDown(KeyCode key) { return WentDown(Key(key)); }
         public static bool GetKeyUp(KeyCode key) { return WentUp(Key(key)); }
         public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
         public static bool anyKeyDown { get { return s_Down.Any(d => d.Value == Time.frameCount && !d.Key.StartsWith("mouse")); } }

@@ -271,6 +271,15 @@ namespace UnityEngine
         }
     }
 
+    public enum EventType { Repaint = 7, Layout = 8 }
+
+    // The GUI event OnGUI is called for: the stand-in calls it once a frame, to repaint.
+    public class Event
+    {
+        public EventType type { get; private set; }
+        public static Event current { get; } = new Event { type = EventType.Repaint };
+    }
+
     public static class GUI
     {
         public static Color color { get; set; } = Color.white;
