@@ -271,7 +271,7 @@ namespace UnityEngine
         }
     }
 
-    public enum EventType { Repaint = 7, Layout = 8 }
+    public enum EventType { Repaint = 7 }
 
     // The GUI event OnGUI is called for: the stand-in calls it once a frame, to repaint.
     public class Event
