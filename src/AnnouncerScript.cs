@@ -319,7 +319,7 @@ public class AnnouncerScript : MonoBehaviour
             displayVolTimer = 0.0f;
         }
     }
-    public IEnumerator startGame() //completed
+    public IEnumerator startGame()
     {
         gameStarted = true;
         audioSource.Stop();
@@ -334,7 +334,7 @@ public class AnnouncerScript : MonoBehaviour
 
     }
 
-    public void AnnouncePlayerDeath() //completed
+    public void AnnouncePlayerDeath()
     {
         int rand = Random.Range(0, playerDeathClips.Count);
         if (playerDeathClips[rand] == lastPlayed && playerDeathClips.Count > 1)
@@ -354,7 +354,7 @@ public class AnnouncerScript : MonoBehaviour
         }
     }
 
-    public void AnnounceGoal(GameObject player) //completed
+    public void AnnounceGoal(GameObject player)
     {
         int rand = Random.Range(0, 10);
 
@@ -391,7 +391,7 @@ public class AnnouncerScript : MonoBehaviour
 
         }
     }
-    public void AnnounceShock() //completed
+    public void AnnounceShock()
     {
         int rand = Random.Range(0, shockClips.Count);
         if (!firstShock)
@@ -443,7 +443,7 @@ public class AnnouncerScript : MonoBehaviour
             }
         }
     }
-    public void AnnounceTie() //completed
+    public void AnnounceTie()
     {
         int rand = Random.Range(0, tieGame.Count);
         if (!audioSource.isPlaying)
@@ -453,7 +453,7 @@ public class AnnouncerScript : MonoBehaviour
         }
     }
 
-    public void announceRedWinner() //completed
+    public void announceRedWinner()
     {
         int rand = Random.Range(0, redWins.Count);
         if (!audioSource.isPlaying)
@@ -463,7 +463,7 @@ public class AnnouncerScript : MonoBehaviour
         }
     }
 
-    public void announceBlueWinner() //completed
+    public void announceBlueWinner()
     {
         int rand = Random.Range(0, blueWins.Count);
         if (!audioSource.isPlaying)

@@ -1,6 +1,6 @@
 /*
- * Zombies in the Game scene: chasing and eating (job 11), death and respawn (job 12), names, crimes
- * and looks (job 16), and the rules under them: target choice, dead marks, name sort, the catch.
+ * Zombies in the Game scene: chasing and eating, death and respawn, names, crimes and looks, and
+ * the rules under them: target choice, dead marks, name sort, the catch.
  */
 using System;
 using System.Collections.Generic;
