@@ -31,7 +31,7 @@ public class DodgeIndicator : MonoBehaviour
 
       if (!onCooldown)
       {
-        currentTime = 2f;
+        currentTime = cooldown;
         imgDodgeCooldown.fillAmount = 1 - cooldownFillRatio * currentTime;
       }
 

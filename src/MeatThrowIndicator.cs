@@ -40,7 +40,7 @@ public class MeatThrowIndicator : MonoBehaviour
       {
         if (currentPlayer == Players.P1)
         {
-          gameObject.transform.localEulerAngles = new Vector3(0.0f, 0.0f, Mathf.Atan2(Input.GetAxisRaw(p1Vertical), -(Input.GetAxisRaw(p1Horizontal))) * 180 / 3.1415926535897931f);
+          gameObject.transform.localEulerAngles = new Vector3(0.0f, 0.0f, Mathf.Atan2(Input.GetAxisRaw(p1Vertical), -(Input.GetAxisRaw(p1Horizontal))) * Mathf.Rad2Deg);
 
           if (Mathf.Abs(Input.GetAxis(p1Vertical)) > 0.4 || Mathf.Abs(Input.GetAxis(p1Horizontal)) > 0.4)
           {
@@ -64,7 +64,7 @@ public class MeatThrowIndicator : MonoBehaviour
         }
         else if (currentPlayer == Players.P2)
         {
-          gameObject.transform.localEulerAngles = new Vector3(0.0f, 0.0f, Mathf.Atan2(Input.GetAxisRaw(p2Vertical), -(Input.GetAxisRaw(p2Horizontal))) * 180 / 3.1415926535897931f);
+          gameObject.transform.localEulerAngles = new Vector3(0.0f, 0.0f, Mathf.Atan2(Input.GetAxisRaw(p2Vertical), -(Input.GetAxisRaw(p2Horizontal))) * Mathf.Rad2Deg);
 
 
           if (Mathf.Abs(Input.GetAxis(p2Vertical)) > 0.4 || Mathf.Abs(Input.GetAxis(p2Horizontal)) > 0.4)
@@ -93,7 +93,7 @@ public class MeatThrowIndicator : MonoBehaviour
         gameObject.transform.position = new Vector3(player.transform.position.x, gameObject.transform.position.y, player.transform.position.z);
         if (currentPlayer == Players.P1)
         {
-          gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, gameObject.transform.localEulerAngles.y, Mathf.Atan2(Input.GetAxis(p1Vertical), Input.GetAxis(p1Horizontal)) * 180 / 3.1415926535897931f);
+          gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, gameObject.transform.localEulerAngles.y, Mathf.Atan2(Input.GetAxis(p1Vertical), Input.GetAxis(p1Horizontal)) * Mathf.Rad2Deg);
         }
 
         else if (currentPlayer == Players.P2)

@@ -114,9 +114,9 @@ public class MenuNavigation : MonoBehaviour
 
     private void LightSelectedGameObject()
     {
-        switch ((int)currentMenu)
+        switch (currentMenu)
         {
-            case (int)MenuPanel.Main:
+            case MenuPanel.Main:
                 if (EventSystem.current.currentSelectedGameObject.ToString() != creditsButton.ToString())
                 { 
                     menuSignSpotlight.enabled = true;
@@ -130,22 +130,22 @@ public class MenuNavigation : MonoBehaviour
                 }
                 break;
 
-            case (int)MenuPanel.Player:
+            case MenuPanel.Player:
                 break;
 
-            case (int)MenuPanel.Settings:
+            case MenuPanel.Settings:
                 settingsSpotlight.transform.position = new Vector3(0.75f, EventSystem.current.currentSelectedGameObject.transform.position.y, EventSystem.current.currentSelectedGameObject.transform.position.z);
                 break;
 
-            case (int)MenuPanel.Audio:
+            case MenuPanel.Audio:
                 settingsSpotlight.transform.position = new Vector3(-4f, EventSystem.current.currentSelectedGameObject.transform.GetChild(2).GetChild(0).transform.position.y, EventSystem.current.currentSelectedGameObject.transform.GetChild(2).GetChild(0).transform.position.z);
                 break;
 
-            case (int)MenuPanel.Display:
+            case MenuPanel.Display:
                 settingsSpotlight.transform.position = new Vector3(-1.25f, EventSystem.current.currentSelectedGameObject.transform.position.y, EventSystem.current.currentSelectedGameObject.transform.position.z);
                 break;
 
-            case (int)MenuPanel.Controls:
+            case MenuPanel.Controls:
                 settingsSpotlight.transform.position = new Vector3(3, EventSystem.current.currentSelectedGameObject.transform.position.y, EventSystem.current.currentSelectedGameObject.transform.position.z);
                 break;
         }
@@ -153,44 +153,44 @@ public class MenuNavigation : MonoBehaviour
 
     private void BackOutOfMenu()
     {
-        switch ((int)currentMenu)
+        switch (currentMenu)
         {
-            case (int)MenuPanel.Main:
+            case MenuPanel.Main:
                 break;
 
-            case (int)MenuPanel.Player:
+            case MenuPanel.Player:
                 EventSystem.current.SetSelectedGameObject(firstSelectables[0]);
                 ChangeCameraTarget(MenuPanel.Main);
                 currentMenu = MenuPanel.Main;
                 logoSelect.buttonsActive = false;
                 break;
 
-            case (int)MenuPanel.Settings:
+            case MenuPanel.Settings:
                 EventSystem.current.SetSelectedGameObject(firstSelectables[0]);
                 ChangeCameraTarget(MenuPanel.Main);
                 currentMenu = MenuPanel.Main;
                 break;
 
-            case (int)MenuPanel.Audio:
+            case MenuPanel.Audio:
                 EventSystem.current.SetSelectedGameObject(firstSelectables[1]);
                 settingsMenu[0].SetActive(false);
                 currentMenu = MenuPanel.Settings;
                 break;
 
-            case (int)MenuPanel.Display:
+            case MenuPanel.Display:
                 EventSystem.current.SetSelectedGameObject(firstSelectables[1]);
                 settingsMenu[1].SetActive(false);
                 currentMenu = MenuPanel.Settings;
                 break;
 
-            case (int)MenuPanel.Controls:
+            case MenuPanel.Controls:
                 settingsSpotlight.enabled = true;
                 EventSystem.current.SetSelectedGameObject(firstSelectables[1]);
                 settingsMenu[2].SetActive(false);
                 currentMenu = MenuPanel.Settings;
                 break;
 
-            case (int)MenuPanel.Credits:
+            case MenuPanel.Credits:
                 StopCoroutine(creditsRoll);
                 creditsPlaying = false;
                 credits.transform.position = new Vector3(credits.transform.position.x, creditStartY, credits.transform.position.z);

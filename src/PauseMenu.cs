@@ -250,33 +250,33 @@ public class PauseMenu : MonoBehaviour
     {
         if (currentSystem.currentSelectedGameObject != null)
         {
-            switch ((int)currentMenu)
+            switch (currentMenu)
             {
-                case (int)PausePanel.Pause:
+                case PausePanel.Pause:
                     spotlight.transform.position = new Vector3(currentSystem.currentSelectedGameObject.transform.position.x - 1.5f,
                                                                 currentSystem.currentSelectedGameObject.transform.position.y + 1.5f,
                                                                 spotlight.transform.position.z);
                     break;
 
-                case (int)PausePanel.Options:
+                case PausePanel.Options:
                     spotlight.transform.localPosition = new Vector3(currentSystem.currentSelectedGameObject.transform.position.x - 4.5f,
                                                                     currentSystem.currentSelectedGameObject.transform.position.y + 0.5f,
                                                                     currentSystem.currentSelectedGameObject.transform.position.z + 1.625f);
                     break;
 
-                case (int)PausePanel.Audio:
+                case PausePanel.Audio:
                     spotlight.transform.localPosition = new Vector3(currentSystem.currentSelectedGameObject.transform.GetChild(2).GetChild(0).transform.position.x - 0.25f,
                                                                     currentSystem.currentSelectedGameObject.transform.GetChild(2).GetChild(0).transform.position.y - 3.55f,
                                                                     currentSystem.currentSelectedGameObject.transform.GetChild(2).GetChild(0).transform.position.z + 1.625f);
                     break;
 
-                case (int)PausePanel.Display:
+                case PausePanel.Display:
                     spotlight.transform.localPosition = new Vector3(currentSystem.currentSelectedGameObject.transform.position.x - 1.5f,
                                                                     currentSystem.currentSelectedGameObject.transform.position.y - 2.25f,
                                                                     currentSystem.currentSelectedGameObject.transform.position.z + 1.625f);
                     break;
 
-                case (int)PausePanel.Controls:
+                case PausePanel.Controls:
                     spotlight.transform.localPosition = new Vector3(currentSystem.currentSelectedGameObject.transform.position.x - 5.5f,
                                                                     currentSystem.currentSelectedGameObject.transform.position.y - 0.25f,
                                                                     currentSystem.currentSelectedGameObject.transform.position.z + 1.625f);
@@ -287,32 +287,32 @@ public class PauseMenu : MonoBehaviour
 
     void BackOutOfMenu(EventSystem currentSystem)
     {
-        switch ((int)currentMenu)
+        switch (currentMenu)
         {
-            case (int)PausePanel.Pause:
+            case PausePanel.Pause:
                 menuPanel[0].SetActive(false);
                 break;
 
-            case (int)PausePanel.Options:
+            case PausePanel.Options:
                 currentSystem.SetSelectedGameObject(firstSelectables[0]);
                 menuPanel[1].SetActive(false);
                 LightSelectedGameObject(currentSystem);
                 currentMenu = PausePanel.Pause;
                 break;
 
-            case (int)PausePanel.Audio:
+            case PausePanel.Audio:
                 currentSystem.SetSelectedGameObject(firstSelectables[1]);
                 menuPanel[2].SetActive(false);
                 currentMenu = PausePanel.Options;
                 break;
 
-            case (int)PausePanel.Display:
+            case PausePanel.Display:
                 currentSystem.SetSelectedGameObject(firstSelectables[1]);
                 menuPanel[3].SetActive(false);
                 currentMenu = PausePanel.Options;
                 break;
 
-            case (int)PausePanel.Controls:
+            case PausePanel.Controls:
                 currentSystem.SetSelectedGameObject(firstSelectables[1]);
                 menuPanel[4].SetActive(false);
                 currentMenu = PausePanel.Options;
