@@ -22,9 +22,7 @@ public class BloodPuddle : MonoBehaviour
     {
         // The int overload excludes the upper bound, so every index is valid; an empty array makes
         // the lookup throw.
-        int num = Random.Range(0, bloodPuddle.Length);
-        GameObject blood = bloodPuddle[num];
-        return blood;
+        return bloodPuddle[Random.Range(0, bloodPuddle.Length)];
 
     }
 

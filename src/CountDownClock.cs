@@ -153,8 +153,7 @@ public class CountDownClock : MonoBehaviour
       announcers.announceBlueWinner();
     }
 
-    float fadeTime;
-    fadeTime = beginFade(1);
+    float fadeTime = beginFade(1);
     yield return new WaitForSeconds(fadeTime);
 
     SceneManager.LoadScene("EndGame", LoadSceneMode.Single);

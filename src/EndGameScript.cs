@@ -175,8 +175,7 @@ public class EndGameScript : MonoBehaviour
 
         if (redSelection != Selection.None)
         {
-            GameObject temp = p1EventSystem.currentSelectedGameObject;
-            p1EventSystem.SetSelectedGameObject(temp);
+            p1EventSystem.SetSelectedGameObject(p1EventSystem.currentSelectedGameObject);
         }
 
         HighlightSelectedGameObject();

@@ -22,7 +22,4 @@ public struct WeightValues {
 
 public class MorphController : MonoBehaviour {
 
-  public MorphController() {
-  }
-
 }

@@ -7,9 +7,6 @@ using UnityEngine;
 [RequireComponent(typeof (SkinnedMeshRenderer))]
 public class MorphShoulderPads : MonoBehaviour {
 
-    public MorphShoulderPads() {
-    }
-
     public void SetMorphFromWeight(WeightValues weight) {
         SkinnedMeshRenderer skin = GetComponent<SkinnedMeshRenderer>();
         skin.SetBlendShapeWeight(0, weight.heavyM);

@@ -125,11 +125,11 @@ public class PauseMenu : MonoBehaviour
 
     void PausePhysics()
     {
-        Rigidbody[] balls = pausedBodies = FindObjectsOfType<Rigidbody>();
+        pausedBodies = FindObjectsOfType<Rigidbody>();
         prePauseAngularVelocity.Clear();
         prePauseVelocity.Clear();
         prePauseKinematic.Clear();
-        foreach (Rigidbody ball in balls)
+        foreach (Rigidbody ball in pausedBodies)
         {
             prePauseKinematic.Add(ball.isKinematic);
             prePauseVelocity.Add(ball.velocity);
@@ -140,9 +140,8 @@ public class PauseMenu : MonoBehaviour
 
     void ResumePhysics()
     {
-        Rigidbody[] balls = pausedBodies;
         int i = 0;
-        foreach (Rigidbody ball in balls)
+        foreach (Rigidbody ball in pausedBodies)
         {
             if (ball != null && !prePauseKinematic[i])
             {
@@ -156,9 +155,9 @@ public class PauseMenu : MonoBehaviour
 
     void PauseAnimations()
     {
-        Animator[] animators = pausedAnimators = FindObjectsOfType<Animator>();
+        pausedAnimators = FindObjectsOfType<Animator>();
         animatorSpeeds.Clear();
-        foreach (Animator animator in animators)
+        foreach (Animator animator in pausedAnimators)
         {
             animatorSpeeds.Add(animator.speed);
             animator.speed = 0;
@@ -167,9 +166,8 @@ public class PauseMenu : MonoBehaviour
 
     void ResumeAnimations()
     {
-        Animator[] animators = pausedAnimators;
         int i = 0;
-        foreach (Animator animator in animators)
+        foreach (Animator animator in pausedAnimators)
         {
             if (animator != null)
             {

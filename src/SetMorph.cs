@@ -264,8 +264,6 @@ public class SetMorph : MonoBehaviour
         //get the shoulder pad object
         shoulderPads = gameObject.transform.parent.transform.Find("ShoulderPads").gameObject;
 
-        int index = transform.GetSiblingIndex();
-
         if (teamData != null)
         {
             // && binds tighter than ||, so this asks whether this character's own team list
@@ -349,8 +347,6 @@ public class SetMorph : MonoBehaviour
         }
         //get the shoulder pad object
         shoulderPads = gameObject.transform.parent.transform.Find("ShoulderPads").gameObject;
-
-        int index = transform.GetSiblingIndex();
 
         SetFrame();
         setSkinAndTeamColour();

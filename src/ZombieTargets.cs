@@ -45,8 +45,6 @@ public class ZombieTargets : MonoBehaviour
     {
         teamData = FindObjectOfType<TeamData>();
 
-        string team = thisPlayer.GetComponent<PlayerColour>().playerColour;
-
         respawn = false;
         thisPlayer.transform.position = playerSpawn.transform.position;
         meatCounterDisplay = GameObject.FindGameObjectWithTag("GameController").GetComponent<MeatCounter>();
