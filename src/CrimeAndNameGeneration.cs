@@ -18,12 +18,12 @@ public class CrimeAndNameGeneration : MonoBehaviour
   public List<string> listBlueTeamCrimes = new List<string>();
 
   TeamData teamData;
-  PlayerNamesAndCrimes player;
+  PlayerNamesAndCrimes namesAndCrimes;
   void Start()
   {
     teamData = FindObjectOfType<TeamData>();
 
-    player = FindObjectOfType<PlayerNamesAndCrimes>();
+    namesAndCrimes = FindObjectOfType<PlayerNamesAndCrimes>();
 
     UpdateNames();
   }
@@ -38,7 +38,7 @@ public class CrimeAndNameGeneration : MonoBehaviour
   {
     teamData = FindObjectOfType<TeamData>();
 
-    player = FindObjectOfType<PlayerNamesAndCrimes>();
+    namesAndCrimes = FindObjectOfType<PlayerNamesAndCrimes>();
 
     if (teamData.BlueTeam.Count() != 0)
     {
@@ -57,16 +57,16 @@ public class CrimeAndNameGeneration : MonoBehaviour
   {
     if (targetTeam == Teams.Blue)
     {
-      listBlueTeamNames.Add(player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
-      listBlueTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
+      listBlueTeamNames.Add(namesAndCrimes.listMaleFirstNames[Random.Range(0, namesAndCrimes.listMaleFirstNames.Count)] + " " + namesAndCrimes.listLastNames[Random.Range(0, namesAndCrimes.listLastNames.Count)]);
+      listBlueTeamCrimes.Add(namesAndCrimes.listCrimes[Random.Range(0, namesAndCrimes.listCrimes.Count)]);
 
       txtBluePlayerName.text = listBlueTeamNames.Last();
       txtBluePlayerCrime.text = listBlueTeamCrimes.Last();
     }
     else if (targetTeam == Teams.Red)
     {
-      listRedTeamNames.Add(player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
-      listRedTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
+      listRedTeamNames.Add(namesAndCrimes.listMaleFirstNames[Random.Range(0, namesAndCrimes.listMaleFirstNames.Count)] + " " + namesAndCrimes.listLastNames[Random.Range(0, namesAndCrimes.listLastNames.Count)]);
+      listRedTeamCrimes.Add(namesAndCrimes.listCrimes[Random.Range(0, namesAndCrimes.listCrimes.Count)]);
 
       txtRedPlayerName.text = listRedTeamNames.Last();
       txtRedPlayerCrime.text = listRedTeamCrimes.Last();
@@ -77,16 +77,16 @@ public class CrimeAndNameGeneration : MonoBehaviour
   {
     if (targetTeam == Teams.Blue)
     {
-      listBlueTeamNames.Add(player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
-      listBlueTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
+      listBlueTeamNames.Add(namesAndCrimes.listFemaleFirstNames[Random.Range(0, namesAndCrimes.listFemaleFirstNames.Count)] + " " + namesAndCrimes.listLastNames[Random.Range(0, namesAndCrimes.listLastNames.Count)]);
+      listBlueTeamCrimes.Add(namesAndCrimes.listCrimes[Random.Range(0, namesAndCrimes.listCrimes.Count)]);
 
       txtBluePlayerName.text = listBlueTeamNames.Last();
       txtBluePlayerCrime.text = listBlueTeamCrimes.Last();
     }
     else if (targetTeam == Teams.Red)
     {
-      listRedTeamNames.Add(player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)] + " " + player.listLastNames[Random.Range(0, player.listLastNames.Count)]);
-      listRedTeamCrimes.Add(player.listCrimes[Random.Range(0, player.listCrimes.Count)]);
+      listRedTeamNames.Add(namesAndCrimes.listFemaleFirstNames[Random.Range(0, namesAndCrimes.listFemaleFirstNames.Count)] + " " + namesAndCrimes.listLastNames[Random.Range(0, namesAndCrimes.listLastNames.Count)]);
+      listRedTeamCrimes.Add(namesAndCrimes.listCrimes[Random.Range(0, namesAndCrimes.listCrimes.Count)]);
 
       txtRedPlayerName.text = listRedTeamNames.Last();
       txtRedPlayerCrime.text = listRedTeamCrimes.Last();

@@ -334,17 +334,17 @@ public class EndGameScript : MonoBehaviour
     {
         if(teamData != null && teamData.blueFinalScore > teamData.redFinalScore)
         {
-            PlayerData dummy = teamData.RedTeam[teamData.RedTeam.Count - 1];
+            PlayerData lastRedPlayer = teamData.RedTeam[teamData.RedTeam.Count - 1];
             teamData.RedTeam.Clear();
             teamData.BlueTeam.Clear();
-            teamData.AddPlayer(TeamData.Teams.Red, dummy);
+            teamData.AddPlayer(TeamData.Teams.Red, lastRedPlayer);
         }
         else if(teamData != null && teamData.redFinalScore > teamData.blueFinalScore)
         {
-            PlayerData dummy = teamData.BlueTeam[teamData.BlueTeam.Count - 1];
+            PlayerData lastBluePlayer = teamData.BlueTeam[teamData.BlueTeam.Count - 1];
             teamData.RedTeam.Clear();
             teamData.BlueTeam.Clear();
-            teamData.AddPlayer(TeamData.Teams.Blue, dummy);
+            teamData.AddPlayer(TeamData.Teams.Blue, lastBluePlayer);
         }
 
         if (redSelection > blueSelection)
@@ -381,20 +381,20 @@ public class EndGameScript : MonoBehaviour
 
     public void DisableNavigation(EventSystem eventSystem)
     {
-        Button temp = eventSystem.currentSelectedGameObject.GetComponent<Button>();
+        Button button = eventSystem.currentSelectedGameObject.GetComponent<Button>();
 
-        Navigation nav = temp.navigation;
+        Navigation nav = button.navigation;
         nav.mode = Navigation.Mode.None;
-        temp.navigation = nav;
+        button.navigation = nav;
     }
 
     public void EnableNavigation(EventSystem eventSystem)
     {
-        Button temp = eventSystem.currentSelectedGameObject.GetComponent<Button>();
+        Button button = eventSystem.currentSelectedGameObject.GetComponent<Button>();
 
-        Navigation nav = temp.navigation;
+        Navigation nav = button.navigation;
         nav.mode = Navigation.Mode.Automatic;
-        temp.navigation = nav;
+        button.navigation = nav;
     }
 
     //Fading stuff

@@ -129,25 +129,25 @@ public class PauseMenu : MonoBehaviour
         prePauseAngularVelocity.Clear();
         prePauseVelocity.Clear();
         prePauseKinematic.Clear();
-        foreach (Rigidbody ball in pausedBodies)
+        foreach (Rigidbody body in pausedBodies)
         {
-            prePauseKinematic.Add(ball.isKinematic);
-            prePauseVelocity.Add(ball.velocity);
-            prePauseAngularVelocity.Add(ball.angularVelocity);
-            ball.isKinematic = true;
+            prePauseKinematic.Add(body.isKinematic);
+            prePauseVelocity.Add(body.velocity);
+            prePauseAngularVelocity.Add(body.angularVelocity);
+            body.isKinematic = true;
         }
     }
 
     void ResumePhysics()
     {
         int i = 0;
-        foreach (Rigidbody ball in pausedBodies)
+        foreach (Rigidbody body in pausedBodies)
         {
-            if (ball != null && !prePauseKinematic[i])
+            if (body != null && !prePauseKinematic[i])
             {
-                ball.isKinematic = false;
-                ball.velocity = prePauseVelocity[i];
-                ball.angularVelocity = prePauseAngularVelocity[i];
+                body.isKinematic = false;
+                body.velocity = prePauseVelocity[i];
+                body.angularVelocity = prePauseAngularVelocity[i];
             }
             i += 1;
         }

@@ -17,7 +17,7 @@ public class PlayerData
 
     public SetMorph playerMorph;
 
-    private PlayerNamesAndCrimes player;
+    private PlayerNamesAndCrimes namesAndCrimes;
 
     /// <summary>
     /// Generates the player.
@@ -27,19 +27,19 @@ public class PlayerData
     {
         // This is looked up on each call, so that component's Start must already have filled its
         // lists.
-        player = Object.FindObjectOfType<PlayerNamesAndCrimes>();
+        namesAndCrimes = Object.FindObjectOfType<PlayerNamesAndCrimes>();
 
         playerMorph = morph;
         image = placeholder;
 
         // Only 1 selects the female list; any other value uses the male names.
         if (playerMorph.sex == 1)
-            firstName = player.listFemaleFirstNames[Random.Range(0, player.listFemaleFirstNames.Count)];
+            firstName = namesAndCrimes.listFemaleFirstNames[Random.Range(0, namesAndCrimes.listFemaleFirstNames.Count)];
         else
-            firstName = player.listMaleFirstNames[Random.Range(0, player.listMaleFirstNames.Count)];
+            firstName = namesAndCrimes.listMaleFirstNames[Random.Range(0, namesAndCrimes.listMaleFirstNames.Count)];
 
-        lastName = player.listLastNames[Random.Range(0, player.listLastNames.Count)];
-        crime = player.listCrimes[Random.Range(0, player.listCrimes.Count)];
+        lastName = namesAndCrimes.listLastNames[Random.Range(0, namesAndCrimes.listLastNames.Count)];
+        crime = namesAndCrimes.listCrimes[Random.Range(0, namesAndCrimes.listCrimes.Count)];
         deseased = false;
 
     }

@@ -82,25 +82,25 @@ public class SetMorph : MonoBehaviour
     /// </summary>
     public void RecreateMorph(SetMorph setMorph)
     {
-        SkinnedMeshRenderer temp = GetComponent<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer morpher = GetComponent<SkinnedMeshRenderer>();
 
         // Sex picks the shape pair: 0 uses shapes 0 and 1 with the male texture, 1 uses shapes 2
         // and 3, and 2 mixes shape 0 with shape 3 and the female texture.
         switch (setMorph.sex)
         {
             case 0:
-                RecreateShapeValue(setMorph.weightValue1, temp, 0);
-                RecreateShapeValue(setMorph.weightValue2, temp, 1);
+                RecreateShapeValue(setMorph.weightValue1, morpher, 0);
+                RecreateShapeValue(setMorph.weightValue2, morpher, 1);
                 GetComponent<Renderer>().materials[0].SetTexture("_MainTex", maleTex);
                 break;
             case 1:
-                RecreateShapeValue(setMorph.weightValue1, temp, 2);
-                RecreateShapeValue(setMorph.weightValue2, temp, 3);
+                RecreateShapeValue(setMorph.weightValue1, morpher, 2);
+                RecreateShapeValue(setMorph.weightValue2, morpher, 3);
                 GetComponent<Renderer>().materials[0].SetTexture("_MainTex", femaleTex);
                 break;
             case 2:
-                RecreateShapeValue(setMorph.weightValue1, temp, 0);
-                RecreateShapeValue(setMorph.weightValue2, temp, 3);
+                RecreateShapeValue(setMorph.weightValue1, morpher, 0);
+                RecreateShapeValue(setMorph.weightValue2, morpher, 3);
                 GetComponent<Renderer>().materials[0].SetTexture("_MainTex", femaleTex);
                 break;
             default:
@@ -173,11 +173,11 @@ public class SetMorph : MonoBehaviour
     /// </summary>
     public float SetShapeValue(SkinnedMeshRenderer morpher, int index)
     {
-        float temp = Random.Range(0f, 101f);
-        morpher.SetBlendShapeWeight(index, temp);
+        float weightValue = Random.Range(0f, 101f);
+        morpher.SetBlendShapeWeight(index, weightValue);
         //for each morph, call a corresponding morph on the shoulder pads
-        shoulderPads.GetComponent<MorphShoulderPads>().SetMorph(index, temp);
-        return temp;
+        shoulderPads.GetComponent<MorphShoulderPads>().SetMorph(index, weightValue);
+        return weightValue;
         
     }
 
