@@ -429,12 +429,9 @@ public class AICharacterControl : MonoBehaviour
     void RandomizePuddle(GameObject puddle, bool player)
     {
 
-        float rotAmount;
-        rotAmount = Random.Range(0f, 360f);
+        float rotAmount = Random.Range(0f, 360f);
 
         puddle.transform.Rotate(0, rotAmount, 0, Space.Self);
-
-        float scaleAmount;
 
         puddle.transform.localScale = new Vector3(.1f, .1f, .1f);
         float amount = 0f;
@@ -448,7 +445,7 @@ public class AICharacterControl : MonoBehaviour
             amount = 1.5f;
         }
         // Float overload, so a player puddle gets a width from 2 to 5.
-        scaleAmount = Random.Range(2, amount);
+        float scaleAmount = Random.Range(2, amount);
 
 
         // The newest puddle goes to the back, so Peek in killBlood always reaches the oldest.

@@ -29,7 +29,7 @@ public class LogoSelect : MonoBehaviour {
         if (buttonsActive)
         {
 
-            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P1") < -0.25f&& p1Moved == false && p1Selected == false)
+            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P1") < -deadZone && p1Moved == false && p1Selected == false)
             {
                 p1Moved = true;
                 if (redCurrentButton != rowLength * (redCurrentRow - 1))
@@ -47,7 +47,7 @@ public class LogoSelect : MonoBehaviour {
 
                 }
             }   //move to right if not last
-            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P1") < -0.25f && p1Moved == false && p1Selected == false)
+            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P1") < -deadZone && p1Moved == false && p1Selected == false)
             {
                 p1Moved = true;
                 if (redCurrentButton + rowLength < buttons.Length)
@@ -84,9 +84,9 @@ public class LogoSelect : MonoBehaviour {
             }   //go back
 
             if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P1") < deadZone &&
-                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P1") > -0.25f &&
+                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P1") > -deadZone &&
                 UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P1") < deadZone &&
-                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P1") > -0.25f)
+                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P1") > -deadZone)
             {
                 p1Moved = false;
             }   //set to not moved
@@ -97,7 +97,7 @@ public class LogoSelect : MonoBehaviour {
                 redPin.transform.position = buttons[redCurrentButton].transform.position + redOffset;
             }   //update pin position and banner
 
-            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P2") < -0.25f && p2Moved == false && p2Selected == false)
+            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P2") < -deadZone && p2Moved == false && p2Selected == false)
             {
                 p2Moved = true;
                 if (blueCurrentButton != rowLength * (blueCurrentRow - 1))
@@ -115,7 +115,7 @@ public class LogoSelect : MonoBehaviour {
 
                 }
             }   //move to right if not last
-            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P2") < -0.25f && p2Moved == false && p2Selected == false)
+            if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P2") < -deadZone && p2Moved == false && p2Selected == false)
             {
                 p2Moved = true;
                 if (blueCurrentButton + rowLength < buttons.Length)
@@ -137,9 +137,9 @@ public class LogoSelect : MonoBehaviour {
             }   //move up a row if not first
 
             if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P2") < deadZone &&
-                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P2") > -0.25f &&
+                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical_P2") > -deadZone &&
                 UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P2") < deadZone &&
-                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P2") > -0.25f)
+                UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal_P2") > -deadZone)
             {
                 p2Moved = false;
             }   //set to not moved

@@ -73,8 +73,7 @@ public class SettingsScript : MonoBehaviour
 
     public void SetDisplaySettings()
     {
-        string[] resolution;
-        resolution = Regex.Split(resolutionButton.GetComponentInChildren<Text>().text, @"\D+");
+        string[] resolution = Regex.Split(resolutionButton.GetComponentInChildren<Text>().text, @"\D+");
         int width = int.Parse(resolution[0]);
         int height = int.Parse(resolution[1]);
         resolution = Regex.Split(refreshRateButton.GetComponentInChildren<Text>().text, @"\D+");
